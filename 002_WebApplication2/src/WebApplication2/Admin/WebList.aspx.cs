@@ -1,0 +1,221 @@
+namespace WebApplication2.Admin {
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Web;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.HtmlControls;
+    using CALDATO;
+
+    public class WebList : System.Web.UI.Page {
+        protected System.Web.UI.WebControls.DropDownList DropDownList1;
+        protected System.Web.UI.WebControls.DropDownList DropDownList2;
+        protected System.Web.UI.WebControls.TextBox TextBox1;
+        protected System.Web.UI.WebControls.Button Button1;
+        protected System.Web.UI.WebControls.DataGrid DataGrid1;
+        protected System.Web.UI.WebControls.LinkButton LinkButton1;
+        protected System.Web.UI.WebControls.LinkButton LinkButton2;
+        protected System.Web.UI.WebControls.LinkButton LinkButton3;
+        protected System.Web.UI.WebControls.LinkButton LinkButton4;
+        protected System.Web.UI.WebControls.Label Label1;
+        protected System.Web.UI.WebControls.Label Label2;
+        protected System.Web.UI.WebControls.Label Label3;
+        static string cmdstr;
+        static string cmdpara;
+        public string cmd_str {
+            get {
+                return cmdstr.ToString();
+            }
+            set {
+                cmdstr = value;
+
+            }
+        }
+        private void Page_Load(object sender, EventArgs e) {
+            if (!this.Page.IsPostBack) {
+                if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
+                    Response.Redirect("login.aspx"); ;
+                string[] para = Session["Role"].ToString().Split('#');
+                bool bo = false;
+                for (int i = 0; i < para.Length; i++) {
+                    if (para[i].Equals("13") || para[i].Equals("0")) {
+                        bo = true;
+                        break;
+                    }
+                }
+                if (bo) {
+
+                    if (Request.Params["webid"] == null || Request.Params["webid"].ToString() == "") {
+                        this.cmd_str = "";
+                        cmdpara = "";
+                        Label3.Visible = false;
+                        Bind(1);
+                    } else {
+                        this.cmd_str = " where id=@para";
+                        cmdpara = Request.Params["webid"].ToString();
+                        Label3.Visible = false;
+                        Bind(1);
+                    }
+                } else {
+                    Response.Redirect("NoAuthor.aspx");
+                }
+
+            }
+        }
+        private void Bind(int record) {
+            int pagesize = 20;
+            int pagecount;
+            int pagerecord = (record - 1) * pagesize;
+            string strcon = System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"];
+            SqlConnection mycon = new SqlConnection(strcon);
+            string sqlstr = "select * from Website" + cmd_str + " order by id desc";
+            SqlDataAdapter mycom = new SqlDataAdapter(sqlstr, mycon);
+            mycom.SelectCommand.Parameters.Add(new SqlParameter("@para", cmdpara == null ? "" : cmdpara));
+            DataSet myset = new DataSet();
+            mycom.Fill(myset, pagerecord, pagesize, "websit");
+            this.DataGrid1.DataSource = myset;
+            this.DataGrid1.DataBind();
+
+            mycon.Close();
+            SqlCommand mycomm = new SqlCommand("select count(*) from Website" + cmd_str, mycon);
+            mycomm.Parameters.Add(new SqlParameter("@para", cmdpara == null ? "" : cmdpara));
+            mycon.Open();
+            int result = (int)mycomm.ExecuteScalar();
+            mycon.Close();
+
+            if (result % pagesize == 0)
+                pagecount = result / pagesize;
+            else
+                pagecount = (result / pagesize) + 1;
+
+            Label1.Text = record.ToString();
+            Label2.Text = pagecount.ToString();
+
+            LinkButton1.Enabled = record > 1 ? true : false;
+            LinkButton2.Enabled = record > 1 ? true : false;
+            LinkButton3.Enabled = record < pagecount ? true : false;
+            LinkButton4.Enabled = record < pagecount ? true : false;
+        }
+        private void gopage(object sender, EventArgs e) {
+            int pagenow = Convert.ToInt32(Label1.Text.ToString());
+            int pagecount = Convert.ToInt32(Label2.Text.ToString());
+            string cmd_name = ((System.Web.UI.WebControls.LinkButton)sender).CommandArgument.ToString();
+            switch (cmd_name) {
+                case "pre":
+                    if (pagenow > 1) pagenow = pagenow - 1;
+                    break;
+                case "next":
+                    if (pagenow < pagecount) pagenow = pagenow + 1;
+                    break;
+                case "frist":
+                    pagenow = 1;
+                    break;
+                case "end":
+                    pagenow = pagecount;
+                    break;
+            }
+            Bind(pagenow);
+        }
+
+        public string WebType(int type) {
+
+            switch (type) {
+                case 1: return "娱乐休闲";
+                case 2: return "地方门户";
+                case 3: return "下载资源";
+                case 4: return "行业资讯";
+                case 5: return "影视宽带";
+                case 6: return "论坛博客";
+                case 7: return "网址导航";
+                case 8: return "聊天交友";
+                case 9: return "壁纸图片";
+                case 10: return "教育培训";
+                case 11: return "医疗保健";
+                case 12: return "衣食住行";
+                case 13: return "军事国防";
+                case 14: return "其他站点";
+
+                default: return " ";
+            }
+
+        }
+
+        public string Stars(int star) {
+            string stars = "";
+            for (int i = 0; i <= star; i++) {
+                stars = stars + "☆";
+            }
+            return stars;
+        }
+
+
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e) {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent() {
+            this.Button1.Click += new EventHandler(this.Button1_Click);
+            this.DataGrid1.ItemCommand += new DataGridCommandEventHandler(this.DataGrid1_ItemCommand);
+            this.DataGrid1.ItemDataBound += new DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
+            this.DataGrid1.SelectedIndexChanged += new System.EventHandler(this.DataGrid1_SelectedIndexChanged);
+            this.LinkButton1.Click += new EventHandler(this.gopage);
+            this.LinkButton2.Click += new EventHandler(this.gopage);
+            this.LinkButton3.Click += new EventHandler(this.gopage);
+            this.LinkButton4.Click += new EventHandler(this.gopage);
+            this.Load += new EventHandler(this.Page_Load);
+        }
+        #endregion
+
+        private void Button1_Click(object sender, EventArgs e) {
+            string webtype = DropDownList1.SelectedValue.ToString();
+            string appear = DropDownList2.SelectedValue.ToString();
+            string username = CALDATO.ADOHelper.inputText(TextBox1.Text);
+
+            this.cmd_str = " where WebsiteType " + webtype + " and Appearance " + appear + " and UserName like @para";
+            cmdpara = "%" + username + "%";
+            Bind(1);
+            if (this.DataGrid1.Items.Count > 0)
+                Label3.Visible = false;
+            else
+                Label3.Visible = true;
+        }
+
+        private void DataGrid1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e) {
+            System.Web.UI.WebControls.ImageButton deletebtn = (System.Web.UI.WebControls.ImageButton)e.Item.FindControl("ImageButton2");
+            if (deletebtn != null) {
+                deletebtn.Attributes.Add("onclick", "return confirm('确认要删除吗！？');");
+            }
+        }
+
+        private void DataGrid1_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e) {
+            CALDATO.ADOHelper dh = new CALDATO.ADOHelper();
+            string id = DataGrid1.DataKeys[e.Item.ItemIndex].ToString();
+            if (e.CommandName.ToLower() == "delete") {
+                dh.execSql("delete from Website where id='" + id.Replace("'", "''") + "'");
+                Bind(1);
+            }
+            if (e.CommandName.ToLower() == "edit")
+                Response.Redirect("ModifWebList.aspx?id=" + id);
+        }
+
+        private void DataGrid1_SelectedIndexChanged(object sender, EventArgs e) {
+            
+        }
+
+
+
+
+
+    }
+}
