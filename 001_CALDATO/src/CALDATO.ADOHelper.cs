@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 namespace CALDATO
 {
-    public class ADOHelper
+    public partial class ADOHelper
     {
         public SqlConnection conn;
         //引用读web.config的connectingstring  
