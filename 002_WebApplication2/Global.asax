@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebApplication2.Global" Language="C#" %>
