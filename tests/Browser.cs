@@ -35,12 +35,12 @@ public class Browser
         var form = Fields();
         for (int i = 0; i < pairs.Length; i += 2) form[Name(pairs[i])] = pairs[i + 1];
         string name = Name(control);
-        var input = Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
-        string type = Attr(input.Value, "type");
+        var input = Regex.Matches(Html, Tag("input")).Cast<Match>().FirstOrDefault(m => Attr(m.Value, "name") == name);
+        string type = Attr(input?.Value ?? "", "type");
         if (type == "submit") form[name] = Attr(input.Value, "value");
         else if (type == "image") { form[name + ".x"] = "1"; form[name + ".y"] = "1"; }
         else form["__EVENTTARGET"] = name;
-        string action = Attr(Regex.Match(Html, "<form[^>]*>").Value, "action");
+        string action = Attr(Regex.Match(Html, Tag("form")).Value, "action");
         var body = string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
         return Send("POST", new Uri(new Uri(Url), action), body);
     }
@@ -74,32 +74,37 @@ public class Browser
             request.ContentType = "application/x-www-form-urlencoded";
             using (var s = request.GetRequestStream()) { var b = Encoding.UTF8.GetBytes(body); s.Write(b, 0, b.Length); }
         }
-        using (var response = (HttpWebResponse)request.GetResponse())
+        HttpWebResponse response;
+        try { response = (HttpWebResponse)request.GetResponse(); }
+        catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+        using (response)
         using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
         {
-            Html = reader.ReadToEnd();
+            Html = reader.ReadToEnd().Replace("&#39;", "'");
             Url = response.ResponseUri.ToString();
         }
+        if ((int)response.StatusCode >= 400)
+            throw new Exception(uri + " answered " + (int)response.StatusCode + ": " + Regex.Replace(Regex.Replace(Html, "<style.*?</style>|<[^>]+>", " ", RegexOptions.Singleline), "\\s+", " ").Trim());
         return this;
     }
 
     Dictionary<string, string> Fields()
     {
         var form = new Dictionary<string, string> { ["__EVENTTARGET"] = "", ["__EVENTARGUMENT"] = "" };
-        foreach (Match m in Regex.Matches(Html, "<input\\b[^>]*>"))
+        foreach (Match m in Regex.Matches(Html, Tag("input")))
         {
             string type = Attr(m.Value, "type") ?? "text", name = Attr(m.Value, "name");
             if (name == null || type == "submit" || type == "image" || type == "button") continue;
             if ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")) continue;
             form[name] = Attr(m.Value, "value") ?? (type == "checkbox" ? "on" : "");
         }
-        foreach (Match m in Regex.Matches(Html, "<select\\b[^>]*>(.*?)</select>", RegexOptions.Singleline))
+        foreach (Match m in Regex.Matches(Html, Tag("select") + "(.*?)</select>", RegexOptions.Singleline))
         {
-            var options = Regex.Matches(m.Groups[1].Value, "<option\\b[^>]*>").Cast<Match>().ToList();
+            var options = Regex.Matches(m.Groups[1].Value, Tag("option")).Cast<Match>().ToList();
             var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
             if (chosen != null) form[Attr(m.Value, "name")] = Attr(chosen.Value, "value");
         }
-        foreach (Match m in Regex.Matches(Html, "<textarea\\b[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+        foreach (Match m in Regex.Matches(Html, Tag("textarea") + "(.*?)</textarea>", RegexOptions.Singleline))
             form[Attr(m.Value, "name")] = HttpUtility.HtmlDecode(m.Groups[1].Value.TrimStart('\r', '\n'));
         return form;
     }
@@ -113,6 +118,9 @@ public class Browser
     static IEnumerable<string> Names(string html) =>
         Regex.Matches(html, "\\bname=\"([^\"]+)\"|__doPostBack\\('([^']+)'").Cast<Match>()
             .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+
+    /// <summary>An element's start tag; quoted attribute values may hold '>'.</summary>
+    static string Tag(string element) => "<" + element + "\\b(?:[^>\"]|\"[^\"]*\")*>";
 
     static string Attr(string tag, string name)
     {

@@ -87,7 +87,7 @@ namespace WebApplication2.Admin
                                 TextAgent.Text = dr["agent"].ToString();
                                 Textbank.Text = dr["Bank"].ToString();
                                 Textcard.Text = dr["Cardnumber"].ToString();
-                                Textbankname.Text = dr["BankAddress"].ToString();
+                                Textbankname.Text = dr["BankName"].ToString();
                                 regdate.Value = dr["RegDate"].ToString();
                                 TextEmail.Text = dr["Email"].ToString();
                                 loaddate.Value = dr["Register"].ToString();
