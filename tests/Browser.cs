@@ -105,7 +105,8 @@ public class Browser
             if (chosen != null) form[Attr(m.Value, "name")] = Attr(chosen.Value, "value");
         }
         foreach (Match m in Regex.Matches(Html, Tag("textarea") + "(.*?)</textarea>", RegexOptions.Singleline))
-            form[Attr(m.Value, "name")] = HttpUtility.HtmlDecode(m.Groups[1].Value.TrimStart('\r', '\n'));
+            if (Attr(m.Value, "name") != null)
+                form[Attr(m.Value, "name")] = HttpUtility.HtmlDecode(m.Groups[1].Value.TrimStart('\r', '\n'));
         return form;
     }
 
