@@ -173,8 +173,10 @@ namespace WebApplication2.Admin {
         private void DataGrid1_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e) {
             CALDATO.ADOHelper dh = new CALDATO.ADOHelper();
             string id = DataGrid1.DataKeys[e.Item.ItemIndex].ToString();
-            if (e.CommandName.ToLower() == "delete")
+            if (e.CommandName.ToLower() == "delete") {
                 dh.execSql("delete from ApplicationAdv where id='" + id.Replace("'", "''") + "'");
+                Bind(1);
+            }
             if (e.CommandName.ToLower() == "edit")
                 Response.Redirect("ModifWebregedAdv.aspx?id=" + id);
         }
