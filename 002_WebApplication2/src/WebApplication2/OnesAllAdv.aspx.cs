@@ -62,7 +62,7 @@ namespace WebApplication2
 		/// </summary>
 		private void InitializeComponent()
 		{    
-
+			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
