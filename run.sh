@@ -10,7 +10,7 @@ RUN=$ROOT/.run
 WEB=$ROOT/002_WebApplication2
 STARTED=${STARTED:-$RUN/started}
 export LANG=C.UTF-8 DOTNET_NOLOGO=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
-mkdir -p "$RUN/mail" "$RUN/nginx"
+mkdir -p "$RUN/mail/cur" "$RUN/mail/new" "$RUN/mail/tmp" "$RUN/nginx"
 
 missing=""
 for p in mono-devel mono-fastcgi-server4 nginx-light postgresql python3-aiosmtpd; do
