@@ -91,16 +91,25 @@ sealed class Session
             {
                 buf = new MemoryStream();
                 w = new BinaryWriter(buf, Encoding.Unicode);
-                if ((status & 0x08) != 0) Reset();
-                switch (type)
+                try
                 {
-                    case 18: Prelogin(); break;
-                    case 16: Login(data); break;
-                    case 1: Execute(Encoding.Unicode.GetString(data, Headers(data), data.Length - Headers(data)), null, false); break;
-                    case 3: Rpc(data); break;
-                    case 14: TransactionRequest(data); break;
-                    case 6: WriteDone(Done, DoneAttn, -1); break;
-                    default: WriteError("TDS message type " + type + " is not supported by the stand-in"); WriteDone(Done, DoneError, -1); break;
+                    if ((status & 0x08) != 0) Reset();
+                    switch (type)
+                    {
+                        case 18: Prelogin(); break;
+                        case 16: Login(data); break;
+                        case 1: Execute(Encoding.Unicode.GetString(data, Headers(data), data.Length - Headers(data)), null, false); break;
+                        case 3: Rpc(data); break;
+                        case 14: TransactionRequest(data); break;
+                        case 6: WriteDone(Done, DoneAttn, -1); break;
+                        default: throw new NotSupportedException("TDS message type " + type + " is not supported by the stand-in");
+                    }
+                }
+                catch (Exception e) when (e is NpgsqlException or NotSupportedException or InvalidCastException)
+                {
+                    buf.SetLength(0);
+                    WriteError(e is PostgresException p ? p.MessageText : e.Message);
+                    WriteDone(Done, DoneError, -1);
                 }
                 Send(buf.ToArray());
             }
@@ -117,11 +126,11 @@ sealed class Session
         {
             if (!ReadFully(head)) { data = null; return false; }
             type = head[0];
-            status = head[1];
+            status |= head[1]; // the reset flags come on a message's first packet
             var body = new byte[((head[2] << 8) | head[3]) - 8];
             if (!ReadFully(body)) { data = null; return false; }
             all.Write(body);
-        } while ((status & 0x01) == 0);
+        } while ((head[1] & 0x01) == 0);
         data = all.ToArray();
         return true;
     }
@@ -137,7 +146,7 @@ sealed class Session
     {
         int chunk = packetSize - 8;
         byte id = 1;
-        for (int off = 0; off < payload.Length || off == 0; off += chunk)
+        for (int off = 0; ; off += chunk)
         {
             int len = Math.Min(chunk, payload.Length - off);
             bool last = off + len >= payload.Length;
@@ -213,7 +222,7 @@ sealed class Session
                 break;
             case 7: Exec("COMMIT"); transaction = 0; WriteEnvChange(9, Bytes(), Bytes(id)); break;
             case 8: Exec("ROLLBACK"); transaction = 0; WriteEnvChange(10, Bytes(), Bytes(id)); break;
-            default: WriteError("transaction request " + request + " is not supported by the stand-in"); WriteDone(Done, DoneError, -1); return;
+            default: throw new NotSupportedException("transaction request " + request + " is not supported by the stand-in");
         }
         WriteDone(Done, 0, -1);
     }
@@ -252,17 +261,8 @@ sealed class Session
         {
             // A procedure is a PostgreSQL function of the same name; its result is the RETURN value.
             var args = names.Select((n, i) => n.TrimStart('@') + " => " + Tsql.Literal(values[i]));
-            try
-            {
-                using var cmd = new NpgsqlCommand($"SELECT {proc}({string.Join(", ", args)})", db);
-                status = Convert.ToInt32(cmd.ExecuteScalar());
-            }
-            catch (Exception e) when (e is NpgsqlException or InvalidCastException)
-            {
-                WriteError(e is PostgresException p ? p.MessageText : e.Message);
-                WriteDone(DoneProc, DoneError, -1);
-                return;
-            }
+            using var cmd = new NpgsqlCommand($"SELECT {proc}({string.Join(", ", args)})", db);
+            status = Convert.ToInt32(cmd.ExecuteScalar());
         }
         w.Write((byte)0x79);
         w.Write(status);
@@ -284,43 +284,28 @@ sealed class Session
                     (0x26, 1) => r.ReadByte(), (0x26, 2) => r.ReadInt16(), (0x26, 4) => r.ReadInt32(), (0x26, _) => r.ReadInt64(),
                     (0x68, _) => r.ReadByte() != 0,
                     (0x6D, 4) => r.ReadSingle(), (0x6D, _) => r.ReadDouble(),
-                    (0x6F, 4) => new DateTime(1900, 1, 1).AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16()),
                     _ => new DateTime(1900, 1, 1).AddDays(r.ReadInt32()).AddTicks((long)Math.Round(r.ReadUInt32() * 10000000m / 300)),
                 };
-            case 0x6A: case 0x6C: // DECIMALN, NUMERICN
-            {
-                r.ReadByte(); r.ReadByte();
-                byte scale = r.ReadByte();
-                int n = r.ReadByte();
-                if (n == 0) return null;
-                bool positive = r.ReadByte() == 1;
-                var bytes = r.ReadBytes(n - 1);
-                decimal v = 0;
-                for (int i = bytes.Length - 1; i >= 0; i--) v = v * 256 + bytes[i];
-                for (int i = 0; i < scale; i++) v /= 10;
-                return positive ? v : -v;
-            }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF: // NVARCHAR, NCHAR, VARCHAR, CHAR
+            case 0xE7: case 0xEF: // NVARCHAR, NCHAR
             {
                 ushort max = r.ReadUInt16();
                 r.ReadBytes(5);
-                var enc = type >= 0xE7 ? Encoding.Unicode : Encoding.Latin1;
                 if (max == 0xFFFF) // PLP: total length, then chunks to a zero-length terminator
                 {
                     if (r.ReadUInt64() == ulong.MaxValue) return null;
                     var all = new MemoryStream();
                     for (int c; (c = r.ReadInt32()) > 0;) all.Write(r.ReadBytes(c));
-                    return enc.GetString(all.ToArray());
+                    return Encoding.Unicode.GetString(all.ToArray());
                 }
                 ushort n = r.ReadUInt16();
-                return n == 0xFFFF ? null : enc.GetString(r.ReadBytes(n));
+                return n == 0xFFFF ? null : Encoding.Unicode.GetString(r.ReadBytes(n));
             }
-            case 0x63: case 0x23: // NTEXT, TEXT
+            case 0x63: // NTEXT
             {
                 r.ReadInt32();
                 r.ReadBytes(5);
                 int n = r.ReadInt32();
-                return n < 0 ? null : (type == 0x63 ? Encoding.Unicode : Encoding.Latin1).GetString(r.ReadBytes(n));
+                return n < 0 ? null : Encoding.Unicode.GetString(r.ReadBytes(n));
             }
             default: throw new NotSupportedException($"parameter type 0x{type:X2} is not supported by the stand-in");
         }
