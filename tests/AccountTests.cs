@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using System.Web.Security;
 using Xunit;
 
 public class AccountTests
@@ -61,7 +60,7 @@ public class AccountTests
         b.Post("Button1", "TextName", "新名字", "TextPwd", "newpw");
         Assert.Contains("修改完成", b.Html);
         Assert.Equal("新名字", Db.Scalar("select Name from AdvHost where UserName=@p0", name));
-        string hash = FormsAuthentication.HashPasswordForStoringInConfigFile("newpw", "MD5");
+        string hash = LoginTests.Md5("newpw");
         Assert.Equal(hash, Db.Scalar("select PassWord from AdvHost where UserName=@p0", name));
         b.Get("ModifyAdvUserDetail.aspx?name=" + name).Post("Button1", "TextQQ", "123");
         Assert.Equal(hash, Db.Scalar("select PassWord from AdvHost where UserName=@p0", name));

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 // The pages keep search state in static fields, so tests run one at a time.
@@ -41,7 +40,7 @@ public class Browser
         else if (type == "image") { form[name + ".x"] = "1"; form[name + ".y"] = "1"; }
         else form["__EVENTTARGET"] = name;
         string action = Attr(Regex.Match(Html, Tag("form")).Value, "action");
-        var body = string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
+        var body = string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));
         return Send("POST", new Uri(new Uri(Url), action), body);
     }
 
@@ -106,7 +105,7 @@ public class Browser
         }
         foreach (Match m in Regex.Matches(Html, Tag("textarea") + "(.*?)</textarea>", RegexOptions.Singleline))
             if (Attr(m.Value, "name") != null)
-                form[Attr(m.Value, "name")] = HttpUtility.HtmlDecode(m.Groups[1].Value.TrimStart('\r', '\n'));
+                form[Attr(m.Value, "name")] = WebUtility.HtmlDecode(m.Groups[1].Value.TrimStart('\r', '\n'));
         return form;
     }
 
@@ -126,6 +125,6 @@ public class Browser
     static string Attr(string tag, string name)
     {
         var m = Regex.Match(tag, "\\b" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-        return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     }
 }

@@ -33,8 +33,8 @@ public class HelperTests
     public void UpdateSqlReturnsTheRowsAffectedAndTheNoticeStays()
     {
         string name = Db.Unique("u");
-        Db.Insert("FinanceLogin", "UserName", name);
-        Db.Insert("FinanceLogin", "UserName", name);
+        Db.Insert("FinanceLogin", "UserName", name, "DataAndTime", DateTime.Now);
+        Db.Insert("FinanceLogin", "UserName", name, "DataAndTime", DateTime.Now);
         Assert.Equal(2, new ADOHelper().updateSql("update FinanceLogin set Remarks='x' where UserName='" + name + "'"));
         HttpContext.Current.Response.Flush();
         Assert.Contains("系统只限于个人使用", output.ToString());
@@ -52,7 +52,7 @@ public class HelperTests
     {
         string title = Db.Unique("ad"), site = Db.Unique("site");
         int ad = Db.Insert("AdvList", "AdvTitle", title);
-        int web = Db.Insert("Website", "WebsiteName", site);
+        int web = Db.Insert("Website", "WebsiteName", site, "WebsiteType", 1, "Star", 1);
         int d1 = Db.Insert("AdvDetailed", "AdvListId", ad, "AdvTitle", "甲"), d2 = Db.Insert("AdvDetailed", "AdvListId", ad, "AdvTitle", "乙");
         Assert.Contains(ad + "&" + title, new ADOHelper().AdvListID().Cast<string>());
         Assert.Contains(web + "&" + site, new ADOHelper().GetWebsiteID().Cast<string>());

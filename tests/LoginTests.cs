@@ -1,14 +1,20 @@
 using System;
-using System.Web.Security;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Xunit;
 
 public class LoginTests
 {
+    /// <summary>A password as the site stores it: MD5, upper-case hex.</summary>
+    public static string Md5(string password) =>
+        string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(password)).Select(b => b.ToString("X2")));
+
     /// <summary>A system user of the test's own with these role codes; password "pw".</summary>
     public static string User(string role)
     {
         string name = Db.Unique("u");
-        Db.Insert("SystemUser", "UserName", name, "PassWord", FormsAuthentication.HashPasswordForStoringInConfigFile("pw", "MD5"), "Role", role);
+        Db.Insert("SystemUser", "UserName", name, "PassWord", Md5("pw"), "Role", role);
         return name;
     }
 
