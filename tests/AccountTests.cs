@@ -39,10 +39,11 @@ public class AccountTests
     {
         for (int i = 0; i < 21; i++) Advertiser();
         var b = Browser.LoggedIn().Get("UserSearchadv.aspx");
-        int pages = int.Parse(Db.Scalar("select count(*) from AdvHost").ToString()) / 20 + 1;
+        int pages = ((int)Db.Scalar("select count(*) from AdvHost") + 19) / 20;
         Assert.Contains("共<span id=\"Label2\">" + pages + "</span>页", b.Html);
-        Assert.Contains("第<span id=\"Label1\">2</span>页", b.Post("LinkButton3").Html);
         Assert.Contains("第<span id=\"Label1\">" + pages + "</span>页", b.Post("LinkButton4").Html);
+        Assert.Contains("第<span id=\"Label1\">1</span>页", b.Post("LinkButton1").Html);
+        Assert.Contains("第<span id=\"Label1\">2</span>页", b.Post("LinkButton3").Html);
         Assert.Contains("第<span id=\"Label1\">1</span>页", b.Post("DropDownList1", "DropDownList1", "1").Html);
         b.Post(b.Link("用户名"));
         string first = (string)Db.Scalar("select UserName from AdvHost order by UserName desc");

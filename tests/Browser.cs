@@ -34,6 +34,7 @@ public class Browser
         var form = Fields();
         for (int i = 0; i < pairs.Length; i += 2) form[Name(pairs[i])] = pairs[i + 1];
         string name = Name(control);
+        Assert.True(Names(Html).Contains(name), "the page offers no " + control + " to click");
         var input = Regex.Matches(Html, Tag("input")).Cast<Match>().FirstOrDefault(m => Attr(m.Value, "name") == name);
         string type = Attr(input?.Value ?? "", "type");
         if (type == "submit") form[name] = Attr(input.Value, "value");
