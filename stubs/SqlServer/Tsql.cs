@@ -14,7 +14,7 @@ static class Tsql
 
     static readonly Dictionary<string, string> Words = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["nvarchar"] = "varchar", ["nchar"] = "char", ["ntext"] = "text", ["datetime"] = "timestamp(0)",
+        ["nvarchar"] = "varchar", ["ntext"] = "text", ["datetime"] = "timestamp(0)",
         ["bit"] = "boolean", ["tinyint"] = "smallint",
         // SQL Server sorts NULL below every value; PostgreSQL above.
         ["desc"] = "DESC NULLS LAST", ["asc"] = "ASC NULLS FIRST",
@@ -117,9 +117,7 @@ static class Tsql
         string s => "'" + s.Replace("'", "''") + "'",
         DateTime d => "'" + d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'",
         bool b => b ? "'1'" : "'0'",
-        double d => "'" + d.ToString("R", CultureInfo.InvariantCulture) + "'",
-        float f => "'" + f.ToString("R", CultureInfo.InvariantCulture) + "'",
-        IFormattable f => "'" + f.ToString(null, CultureInfo.InvariantCulture) + "'",
+        IFormattable f => "'" + f.ToString(null, CultureInfo.InvariantCulture) + "'", // doubles round-trip
         _ => "'" + value.ToString().Replace("'", "''") + "'",
     };
 }
