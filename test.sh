@@ -4,6 +4,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export STARTED=$PWD/.run/started.test
+export LANG=C.UTF-8 # the tests format dates as the site does (run.sh sets the same)
 mkdir -p .run
 : >"$STARTED"
 stop() {
