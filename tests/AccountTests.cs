@@ -123,4 +123,15 @@ public class AccountTests
         Assert.Equal("李四", b.Get("ModifyWebUserDetail.aspx?name=" + name).Value("Textbankname"));
         Assert.Contains(name, b.Get("UserSearchhweb.aspx").Html);
     }
+
+    [Fact]
+    public void PostBacksWithoutASessionDeleteNoAccountAndMoveNoMoney()
+    {
+        string name = Advertiser(), owner = SiteOwner();
+        var b = Browser.LoggedIn().Get("UserSearchadv.aspx").Post("Button2", "TextBox2", name);
+        b.WithoutSession().Post(b.InRow(name, "deleteBtn"));
+        b.Get("usermoneyadd.aspx?username=" + owner + "&db=WebsiteHost").WithoutSession().Post("Button2", "TextBox3", "100");
+        Assert.Equal(1, Db.Scalar("select count(*) from AdvHost where UserName=@p0", name));
+        Assert.Equal(50.0, Db.Scalar("select Money from WebsiteHost where UserName=@p0", owner));
+    }
 }

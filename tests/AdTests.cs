@@ -124,4 +124,19 @@ public class AdTests
         Assert.Equal(2, Db.Scalar("select IsPayment from AdvCount where id=@p0", old));
         Assert.Contains("没有数据", b.Get("AdvBalance.aspx?id=" + Ad(Db.Unique("ad"))).Html);
     }
+
+    [Fact]
+    public void SavesWithoutASessionChangeNoAdRows()
+    {
+        string title = Db.Unique("ad");
+        int ad = Ad(title), detail = Detail(ad, 1);
+        int count = Db.Insert("AdvCount", "AdvListId", ad, "IsPayment", 1, "Quantity", 5, "ShowQuantity", 50, "money", 2.5);
+        var b = Browser.LoggedIn();
+        b.Get("ModifAdvList.aspx?id=" + ad).WithoutSession().Post("btnok", "TextBox1", title + "改");
+        b.Get("ModifAdvDetailList.aspx?getid=" + detail).WithoutSession().Post("btnok", "Textbox4", "300");
+        b.Get("ModifAdvCount.aspx?id=" + count).WithoutSession().Post("Button1", "TextBox1", "6");
+        Assert.Equal(title, Db.Scalar("select AdvTitle from AdvList where id=@p0", ad));
+        Assert.Equal(1, Db.Scalar("select width from AdvDetailed where id=@p0", detail));
+        Assert.Equal(5, Db.Scalar("select Quantity from AdvCount where id=@p0", count));
+    }
 }

@@ -25,6 +25,9 @@ public class Browser
         return b.Post("Button1", "userid", user, "userpwd", password);
     }
 
+    /// <summary>This page in a browser that has no session: cookies gone, as after a time-out.</summary>
+    public Browser WithoutSession() => new Browser { Url = Url, Html = Html };
+
     public Browser Get(string path) => Send("GET", new Uri(new Uri(Url), path), null);
 
     /// <summary>Posts the form back. <paramref name="control"/> is a button, image button, link

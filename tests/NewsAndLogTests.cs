@@ -34,6 +34,16 @@ public class NewsAndLogTests
         Db.Insert("News", "Title", title, "UserName", "admin", "Appearance", 1, "Affairs", 3, "NewsType", type, "hits", 0,
             "Contents", "&lt;b&gt;旧&lt;/b&gt;", "AddTima", date, "ToUserName", type == 5 ? "someone" : null, "ToAffairs", type == 5 ? (object)1 : null);
 
+    /// <summary>NewsManage searched for the news of this type added on this day.</summary>
+    static Browser Found(DateTime day, string type)
+    {
+        string y = day.Year.ToString(), m = day.Month.ToString(), d = day.Day.ToString();
+        return Browser.LoggedIn().Get("NewsManage.aspx").Post("Button1", "DropDownList1", type,
+            "dpyear1", y, "dpmonth1", m, "dpday1", d, "dpyear2", y, "dpmonth2", m, "dpday2", d);
+    }
+
+    static DateTime SomeDay() => new DateTime(2011, 1, 1).AddDays(new Random().Next(365));
+
     [Fact]
     public void NewsIsFoundByTypeAndDateThenEditedAndDeleted()
     {
@@ -82,5 +92,21 @@ public class NewsAndLogTests
         Assert.Contains(">" + user + "</a>", b.Html);
         Assert.Contains("第<span id=\"Label1\">2</span>页", b.Post("LinkButton3").Html);
         Assert.DoesNotContain(">" + user + "</a>", b.Html);
+    }
+
+    [Fact]
+    public void PostBacksWithoutASessionGoToLoginAndChangeNoNews()
+    {
+        string title = Db.Unique("news");
+        var day = SomeDay();
+        News(title, 3, day);
+        var b = Found(day, "=3");
+        b.WithoutSession().Post(b.InRow(title, "ImageButton1"));
+        Assert.Equal(1, Db.Scalar("select count(*) from News where Title=@p0", title));
+        var add = Browser.LoggedIn().Get("NewsAdd.aspx").WithoutSession().Post("Button1", "Txtnewtitle", title + "新", "content", "正文");
+        Assert.EndsWith("/Admin/login.aspx", add.Url);
+        Assert.Equal(0, Db.Scalar("select count(*) from News where Title=@p0", title + "新"));
+        var log = Browser.LoggedIn().Get("SystemLog.aspx").WithoutSession().Post("DropDownList1", "DropDownList1", "1");
+        Assert.EndsWith("/Admin/login.aspx", log.Url);
     }
 }

@@ -52,4 +52,14 @@ public class TemplateTests
         Assert.Equal(0, Db.Scalar("select count(*) from Template where Title=@p0", title));
         Assert.DoesNotContain(title, b.Html);
     }
+
+    [Fact]
+    public void ADeleteWithoutASessionGoesToLoginAndKeepsTheTemplate()
+    {
+        string title = Db.Unique("tpl");
+        Db.Insert("Template", "bh", Number(), "Title", title, "Template", "x");
+        var b = Browser.LoggedIn().Get("JsTemplate.aspx");
+        Assert.EndsWith("/Admin/login.aspx", b.WithoutSession().Post(b.InRow(title, "ImageButton2")).Url);
+        Assert.Equal(1, Db.Scalar("select count(*) from Template where Title=@p0", title));
+    }
 }

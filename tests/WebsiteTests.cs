@@ -81,4 +81,17 @@ public class WebsiteTests
         Assert.DoesNotContain("<td>正常</td>", b.Html);
         Assert.Contains("<td>暂停</td>", b.Html);
     }
+
+    [Fact]
+    public void DeletesWithoutASessionKeepWebsitesAndApplications()
+    {
+        string owner = Db.Unique("own");
+        int site = Site(owner, owner + "站", 1), application = Application(owner, 1);
+        var b = Browser.LoggedIn().Get("WebList.aspx?webid=" + site);
+        b.WithoutSession().Post(b.InRow(owner, "ImageButton2"));
+        b.Get("Webregedadv.aspx").Post("Button1", "TextBox1", owner);
+        b.WithoutSession().Post(b.InRow(owner, "ImageButton2"));
+        Assert.Equal(1, Db.Scalar("select count(*) from Website where id=@p0", site));
+        Assert.Equal(1, Db.Scalar("select count(*) from ApplicationAdv where id=@p0", application));
+    }
 }

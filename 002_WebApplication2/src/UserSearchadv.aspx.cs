@@ -56,8 +56,6 @@ using System.Data.SqlClient;namespace temp
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//在此处放置用户代码以初始化页面
-			if(!Page.IsPostBack)
-			{
 			if(Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
 				Response.Redirect("login.aspx"); 
 			else{
@@ -73,19 +71,21 @@ using System.Data.SqlClient;namespace temp
 				}
 				if( isValidRole )
 				{
-				cmd_str="";
-				Bind(1,cmd_str);
+					if(!Page.IsPostBack)
+					{
+						cmd_str="";
+						Bind(1,cmd_str);
 
-				Label3.Visible=false;
-				dpdatebind();
-				pageeEnable();
+						Label3.Visible=false;
+						dpdatebind();
+						pageeEnable();
+					}
 				}
 				else
 				{
 				Response.Redirect("NoAuthor.aspx");
 				}
 				}
-			}
 		}
 		private void Bind(int record,string cmdtext)
 		{	

@@ -36,26 +36,26 @@ namespace WebApplication2
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!this.IsPostBack) 
+			if (Session["USERNAME"]==null || Session["Role"]==null || Session["USERNAME"].ToString()=="" || Session["Role"].ToString()=="")
 			{
-				if (Session["USERNAME"]==null || Session["Role"]==null || Session["USERNAME"].ToString()=="" || Session["Role"].ToString()=="")
+				Response.Redirect("login.aspx");
+			}
+			else
+			{
+				string _role=Session["Role"].ToString();
+				string[] _userrole=_role.Split('#'); 
+				bool first=false;
+				for (int i=0;i<_userrole.Length;i++)
 				{
-					Response.Redirect("login.aspx");
-				}
-				else
-				{
-					string _role=Session["Role"].ToString();
-					string[] _userrole=_role.Split('#'); 
-					bool first=false;
-					for (int i=0;i<_userrole.Length;i++)
+					if(_userrole[i].Equals("9")||_userrole[i].Equals("0"))
 					{
-						if(_userrole[i].Equals("9")||_userrole[i].Equals("0"))
-						{
-							first=true;
-							break;
-						}					
-					}
-					if(first)
+						first=true;
+						break;
+					}					
+				}
+				if(first)
+				{
+					if (!this.IsPostBack)
 					{
 						string id=Request.Params["getid"].ToString();  //广告详细id
 						ADOHelper ado=new ADOHelper();
@@ -85,11 +85,11 @@ namespace WebApplication2
 							RadioButtonList1.SelectedIndex=0;
 						}
 					}
-					else
-					{
-						Response.Redirect("NoAuthor.aspx");
-					}					
 				}
+				else
+				{
+					Response.Redirect("NoAuthor.aspx");
+				}					
 			}
 		}
 

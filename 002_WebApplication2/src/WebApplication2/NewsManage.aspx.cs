@@ -65,26 +65,26 @@ namespace WebApplication2
    
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-            if (!this.Page.IsPostBack)
+            if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
             {
-                if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
+                Response.Redirect("login.aspx");
+            }
+            else
+            {
+                string Role = Session["Role"].ToString();
+                string[] roles = Role.Split('#');
+                bool hasRight = false;
+                for (int i = 0; i < roles.Length; i++)
                 {
-                    Response.Redirect("login.aspx");
-                }
-                else
-                {
-                    string Role = Session["Role"].ToString();
-                    string[] roles = Role.Split('#');
-                    bool hasRight = false;
-                    for (int i = 0; i < roles.Length; i++)
+                    if (roles[i].Equals("16") || roles[i].Equals("0"))
                     {
-                        if (roles[i].Equals("16") || roles[i].Equals("0"))
-                        {
-                            hasRight = true;
-                            break;
-                        }
+                        hasRight = true;
+                        break;
                     }
-                    if (hasRight == true)
+                }
+                if (hasRight == true)
+                {
+                    if (!this.Page.IsPostBack)
                     {
                         cmd_str = "";
                         this.Label3.Visible = false;
@@ -93,13 +93,13 @@ namespace WebApplication2
                         Bind(1);
                         Panel1.Visible = false;
                     }
-                    else
-                    {
-                        Response.Redirect("NoAuthor.aspx");
-                    }
                 }
-                   
+                else
+                {
+                    Response.Redirect("NoAuthor.aspx");
+                }
             }
+               
 
 		}
 

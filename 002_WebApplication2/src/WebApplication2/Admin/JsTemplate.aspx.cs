@@ -30,36 +30,36 @@ namespace WebApplication2.Admin
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!this.IsPostBack) 
+			if (Session["USERNAME"]==null || Session["Role"]==null || Session["USERNAME"].ToString()=="" || Session["Role"].ToString()=="")
 			{
-				if (Session["USERNAME"]==null || Session["Role"]==null || Session["USERNAME"].ToString()=="" || Session["Role"].ToString()=="")
+				Response.Redirect("login.aspx");
+			}
+			else
+			{
+				string _role=Session["Role"].ToString();
+				string[] _userrole=_role.Split('#'); 
+				bool first=false;
+				for (int i=0;i<_userrole.Length;i++)
 				{
-					Response.Redirect("login.aspx");
-				}
-				else
-				{
-					string _role=Session["Role"].ToString();
-					string[] _userrole=_role.Split('#'); 
-					bool first=false;
-					for (int i=0;i<_userrole.Length;i++)
+					if(_userrole[i].Equals("17")||_userrole[i].Equals("0"))
 					{
-						if(_userrole[i].Equals("17")||_userrole[i].Equals("0"))
-						{
-							first=true;
-							break;
-						}					
-					}
-					if(first)
+						first=true;
+						break;
+					}					
+				}
+				if(first)
+				{
+					if (!this.IsPostBack) 
 					{
 						Label3.Visible=false;
 						Bind(1);
 					}
-					else
-					{
-						Response.Redirect("NoAuthor.aspx");
-					}					
 				}
-			}	  
+				else
+				{
+					Response.Redirect("NoAuthor.aspx");
+				}					
+			}
 		}
 		
 		private void Bind(int record)			 //绑定记录

@@ -29,37 +29,37 @@ namespace WebApplication2.Admin
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-            if (!this.Page.IsPostBack)
+            if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
             {
-                if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
+                Response.Redirect("login.aspx");
+            }
+            else
+            {
+                string Role = Session["Role"].ToString();
+                string[] roles = Role.Split('#');
+                bool hasRight = false;
+                for (int i = 0; i < roles.Length; i++)
                 {
-                    Response.Redirect("login.aspx");
-                }
-                else
-                {
-                    string Role = Session["Role"].ToString();
-                    string[] roles = Role.Split('#');
-                    bool hasRight = false;
-                    for (int i = 0; i < roles.Length; i++)
+                    if (roles[i].Equals("19") || roles[i].Equals("0"))
                     {
-                        if (roles[i].Equals("19") || roles[i].Equals("0"))
-                        {
-                            hasRight = true;
-                            break;
-                        }
+                        hasRight = true;
+                        break;
                     }
-                    if (hasRight == true)
+                }
+                if (hasRight == true)
+                {
+                    if (!this.Page.IsPostBack)
                     {
                         Bind(1);
                         pageeEnable();
                     }
-                    else
-                    {
-                        Response.Redirect("NoAuthor.aspx");
-                    }
                 }
-              
+                else
+                {
+                    Response.Redirect("NoAuthor.aspx");
+                }
             }
+          
 		}
 
   

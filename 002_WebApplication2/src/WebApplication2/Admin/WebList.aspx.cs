@@ -34,18 +34,18 @@ namespace WebApplication2.Admin {
             }
         }
         private void Page_Load(object sender, EventArgs e) {
-            if (!this.Page.IsPostBack) {
-                if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
-                    Response.Redirect("login.aspx"); ;
-                string[] para = Session["Role"].ToString().Split('#');
-                bool bo = false;
-                for (int i = 0; i < para.Length; i++) {
-                    if (para[i].Equals("13") || para[i].Equals("0")) {
-                        bo = true;
-                        break;
-                    }
+            if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
+                Response.Redirect("login.aspx"); ;
+            string[] para = Session["Role"].ToString().Split('#');
+            bool bo = false;
+            for (int i = 0; i < para.Length; i++) {
+                if (para[i].Equals("13") || para[i].Equals("0")) {
+                    bo = true;
+                    break;
                 }
-                if (bo) {
+            }
+            if (bo) {
+                if (!this.Page.IsPostBack) {
 
                     if (Request.Params["webid"] == null || Request.Params["webid"].ToString() == "") {
                         this.cmd_str = "";
@@ -58,11 +58,11 @@ namespace WebApplication2.Admin {
                         Label3.Visible = false;
                         Bind(1);
                     }
-                } else {
-                    Response.Redirect("NoAuthor.aspx");
                 }
-
+            } else {
+                Response.Redirect("NoAuthor.aspx");
             }
+
         }
         private void Bind(int record) {
             int pagesize = 20;

@@ -30,28 +30,28 @@ namespace WebApplication2.Admin
         {
             // 在此处放置用户代码以初始化页面
             Button2.Attributes.Add("onclick","return confirm('确认要"+DropDownList1.SelectedItem.Text+"金额！');");
-            if(!Page.IsPostBack)
-            {
-                if(Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
-                    Response.Redirect("login.aspx"); 
-                else{
-                
-                    string sRole=Session["Role"].ToString();
-                    string[] sRoles=sRole.Split(new char[] {'#'});
-                    bool isValidRole=false;
-                    for(int i=0;i<sRoles.Length;i++)
-                        if( sRoles[i].Equals("14") || sRoles[i].Equals("0") )
-                        {
-                            isValidRole=true;
-                            break;
-                        }
-                        if( isValidRole )
+            if(Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
+                Response.Redirect("login.aspx"); 
+            else{
+            
+                string sRole=Session["Role"].ToString();
+                string[] sRoles=sRole.Split(new char[] {'#'});
+                bool isValidRole=false;
+                for(int i=0;i<sRoles.Length;i++)
+                    if( sRoles[i].Equals("14") || sRoles[i].Equals("0") )
+                    {
+                        isValidRole=true;
+                        break;
+                    }
+                    if( isValidRole )
+                    {
+                        if(!Page.IsPostBack)
                         {
                             string username = Request.Params["username"].ToString();
                             string db=SafeTableName(Request.Params["db"].ToString());
                             string _username = CALDATO.ADOHelper.inputText(TextBox3.Text);
                             CALDATO.ADOHelper db_sql = new CALDATO.ADOHelper();
-                            
+                        
                             if(db_sql.conn.State==System.Data.ConnectionState.Closed)
                                 db_sql.conn.Open();
                             SqlCommand readcmd = new SqlCommand("select * from "+db+" where UserName=@UserName",db_sql.conn);
@@ -69,12 +69,12 @@ namespace WebApplication2.Admin
                             }
                             Rsstation.Close();
                         }
-                        else
-                        {
-                            Response.Redirect("NoAuthor.aspx");
-                        }
-                    
-                }
+                    }
+                    else
+                    {
+                        Response.Redirect("NoAuthor.aspx");
+                    }
+                
             }
         }
 
