@@ -134,4 +134,15 @@ public class AccountTests
         Assert.Equal(1, Db.Scalar("select count(*) from AdvHost where UserName=@p0", name));
         Assert.Equal(50.0, Db.Scalar("select Money from WebsiteHost where UserName=@p0", owner));
     }
+
+    [Fact]
+    public void EachUserPagesThroughTheirOwnAdvertiserSearch()
+    {
+        string mine = Advertiser(), theirs = Advertiser();
+        var me = Browser.LoggedIn().Get("UserSearchadv.aspx").Post("Button2", "TextBox2", mine);
+        Browser.LoggedIn().Get("UserSearchadv.aspx").Post("Button2", "TextBox2", theirs);
+        me.Post(me.Link("用户名"));
+        Assert.Contains("<td>" + mine + "</td>", me.Html);
+        Assert.DoesNotContain(theirs, me.Html);
+    }
 }

@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The pages keep search state in static fields, so tests run one at a time.
+// Tests count and page through the same tables, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Drives the running site as a browser does: cookies, Referer, and posting a page's form

@@ -109,4 +109,22 @@ public class NewsAndLogTests
         var log = Browser.LoggedIn().Get("SystemLog.aspx").WithoutSession().Post("DropDownList1", "DropDownList1", "1");
         Assert.EndsWith("/Admin/login.aspx", log.Url);
     }
+
+    [Fact]
+    public void EachUserKeepsTheirOwnNewsSearchAndEditedItem()
+    {
+        string mine = Db.Unique("news"), theirs = Db.Unique("news");
+        var day = SomeDay();
+        News(mine, 3, day);
+        News(theirs, 4, day);
+        var me = Found(day, "=3");
+        var them = Found(day, "=4");
+        me.Post(me.InRow(mine, "editBtn"));
+        them.Post(them.InRow(theirs, "editBtn"));
+        me.Post("btnmodif", "Txtnewtitle", mine + "改");
+        Assert.Equal(1, Db.Scalar("select count(*) from News where Title=@p0", mine + "改"));
+        Assert.Equal(1, Db.Scalar("select count(*) from News where Title=@p0", theirs));
+        Assert.Contains("<td>" + mine + "改</td>", me.Html);
+        Assert.DoesNotContain(theirs, me.Html);
+    }
 }

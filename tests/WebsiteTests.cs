@@ -94,4 +94,23 @@ public class WebsiteTests
         Assert.Equal(1, Db.Scalar("select count(*) from Website where id=@p0", site));
         Assert.Equal(1, Db.Scalar("select count(*) from ApplicationAdv where id=@p0", application));
     }
+
+    [Fact]
+    public void EachUserKeepsTheirOwnWebsiteAndApplicationSearch()
+    {
+        string mine = Db.Unique("own"), theirs = Db.Unique("own");
+        foreach (var owner in new[] { mine, theirs }) { Site(owner, owner + "一", 1); Site(owner, owner + "二", 1); }
+        var me = Browser.LoggedIn().Get("WebList.aspx").Post("Button1", "TextBox1", mine);
+        Browser.LoggedIn().Get("WebList.aspx").Post("Button1", "TextBox1", theirs);
+        me.Post(me.InRow(mine + "一", "ImageButton2"));
+        Assert.Contains("<td>" + mine + "二</td>", me.Html);
+        Assert.DoesNotContain(theirs, me.Html);
+
+        foreach (var owner in new[] { mine, theirs }) { Application(owner, 1); Application(owner, 2); }
+        me = Browser.LoggedIn().Get("Webregedadv.aspx").Post("Button1", "TextBox1", mine);
+        Browser.LoggedIn().Get("Webregedadv.aspx").Post("Button1", "TextBox1", theirs);
+        me.Post(me.InRow("正常", "ImageButton2"));
+        Assert.Contains("<td>待审</td>", me.Html);
+        Assert.DoesNotContain(theirs, me.Html);
+    }
 }

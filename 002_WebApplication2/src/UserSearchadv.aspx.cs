@@ -36,11 +36,11 @@ using System.Data.SqlClient;namespace temp
 		protected System.Web.UI.WebControls.DropDownList dpstate;
 		protected System.Web.UI.WebControls.Label Label4;
 		protected System.Web.UI.WebControls.DropDownList DropDownList1;	
-		private static String cmdstr;
-		private static String searchUserName="";
-		private static String searchName="";
-		private static String searchDate1="";
-		private static String searchDate2="";
+		private String cmdstr { get { return (String)ViewState["cmdstr"]; } set { ViewState["cmdstr"]=value; } }
+		private String searchUserName { get { return (String)ViewState["searchUserName"] ?? ""; } set { ViewState["searchUserName"]=value; } }
+		private String searchName { get { return (String)ViewState["searchName"] ?? ""; } set { ViewState["searchName"]=value; } }
+		private String searchDate1 { get { return (String)ViewState["searchDate1"] ?? ""; } set { ViewState["searchDate1"]=value; } }
+		private String searchDate2 { get { return (String)ViewState["searchDate2"] ?? ""; } set { ViewState["searchDate2"]=value; } }
 		public String cmd_str
 		{
 			get
@@ -131,7 +131,7 @@ using System.Data.SqlClient;namespace temp
 			LinkButton3.Enabled=(record<pagenum?true:false);
 			LinkButton4.Enabled=(record<pagenum?true:false);
 		}
-		private static void AddSearchParameters(SqlCommand cmd)
+		private void AddSearchParameters(SqlCommand cmd)
 		{
 			cmd.Parameters.Add("@UserName",SqlDbType.NVarChar).Value="%"+searchUserName+"%";
 			cmd.Parameters.Add("@Name",SqlDbType.NVarChar).Value="%"+searchName+"%";

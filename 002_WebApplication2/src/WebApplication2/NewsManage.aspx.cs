@@ -35,7 +35,7 @@ namespace WebApplication2
 		protected System.Web.UI.WebControls.RadioButtonList rdnewtype;
 		protected System.Web.UI.WebControls.Button btnmodif;
         protected System.Web.UI.HtmlControls.HtmlInputHidden content;
-        private static string cmdstr;
+        private string cmdstr { get { return (string)ViewState["cmdstr"]; } set { ViewState["cmdstr"] = value; } }
         public string cmd_str
         {
             get { return cmdstr.ToString(); }
@@ -56,8 +56,8 @@ namespace WebApplication2
         protected System.Web.UI.WebControls.Panel pl;
         protected System.Web.UI.HtmlControls.HtmlTable tb;
         protected System.Web.UI.WebControls.DataGrid DataGrid1;
-        private static string id;
-        public static string getid
+        private string id { get { return (string)ViewState["id"]; } set { ViewState["id"] = value; } }
+        public string getid
         {
             get { return id.ToString(); }
             set { id = value; }

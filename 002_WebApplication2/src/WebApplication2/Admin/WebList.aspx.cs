@@ -22,8 +22,8 @@ namespace WebApplication2.Admin {
         protected System.Web.UI.WebControls.Label Label1;
         protected System.Web.UI.WebControls.Label Label2;
         protected System.Web.UI.WebControls.Label Label3;
-        static string cmdstr;
-        static string cmdpara;
+        string cmdstr { get { return (string)ViewState["cmdstr"]; } set { ViewState["cmdstr"] = value; } }
+        string cmdpara { get { return (string)ViewState["cmdpara"]; } set { ViewState["cmdpara"] = value; } }
         public string cmd_str {
             get {
                 return cmdstr.ToString();
