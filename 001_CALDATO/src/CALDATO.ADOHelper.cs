@@ -33,7 +33,10 @@ namespace CALDATO
             {
                 throw new Exception("Error in SQL", e);
             }
-            Dispose();
+            finally
+            {
+                Dispose();
+            }
             return ds;
         }
 
@@ -81,7 +84,10 @@ namespace CALDATO
             {
                 throw new Exception("error", e);
             }
-            Dispose();
+            finally
+            {
+                Dispose();
+            }
         }
         private void CheckConnection()
         {
@@ -209,7 +215,7 @@ namespace CALDATO
             }
             finally
             {
-                dr.Close();
+                if (dr != null) dr.Close();
                 conn.Close();
             }
             return arrAdvListID;

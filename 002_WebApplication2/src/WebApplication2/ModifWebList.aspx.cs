@@ -162,6 +162,7 @@ namespace WebApplication2
             // Tables[0].ToString() returns the table's own name, so Update targets exactly the
             // table Fill created.
             da1.Update(ds1, ds1.Tables[0].ToString());
+            ado.conn.Close();
             CALDATO.ADOHelper.alertmsg("修改完成!", "WebList.aspx");
         }
 

@@ -386,6 +386,7 @@ namespace WebApplication2
 					pl2.Visible=true;
 				}
 			}
+			ADO.Dispose();
 		}
 
 //选择页码跳转到相应页

@@ -99,6 +99,7 @@ namespace WebApplication2.Admin
 			dr.EndEdit();
 			ds.Tables[0].Rows.Add(dr);
 			sd.Update(ds,ds.Tables[0].TableName);
+			help.conn.Close();
 			ADOHelper.alertmsg("添加完成!","JsTemplate.aspx");
 			}
 			else

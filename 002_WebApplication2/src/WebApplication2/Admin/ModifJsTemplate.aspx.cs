@@ -65,6 +65,7 @@ namespace WebApplication2.Admin
                         TextBox4.Text = dr["Title"].ToString();
                         TextBox1.Text = dr["Template"].ToString();
                         TextBox2.Text = dr["Remarks"].ToString();
+                        dr.Close();
                     }
                 }
                 else
@@ -128,6 +129,7 @@ namespace WebApplication2.Admin
                dr["bh"] = bh;
                 dr.EndEdit();
                 UserAdapt.Update(userds, "tp");
+                conn.Close();
                 CALDATO.ADOHelper.alertmsg("修改完成！", "JsTemplate.aspx");
             }
             else

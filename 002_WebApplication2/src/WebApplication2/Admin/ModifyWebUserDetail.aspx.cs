@@ -117,8 +117,8 @@ namespace WebApplication2.Admin
                                 // value minus one. Saving writes SelectedValue, so item values
                                 // must match that order.
                                 RBLUserType.SelectedIndex = Convert.ToInt32(dr["UserType"].ToString()) - 1;
-                                dr.Close();
                             }
+                            dr.Close();
                         }
                     }
 

@@ -136,6 +136,7 @@ namespace WebApplication2.Admin
 				dr["hits"]=0;
 				myDataSet.Tables[0].Rows.Add(dr);
 				da.Update(myDataSet,myDataSet.Tables[0].ToString());
+				conn.Close();
 				//保存到数据库结束
 				Response.Write("<script>alert(\"新闻成功添加！\")</script>");
 				Txtnewtitle.Text="";
