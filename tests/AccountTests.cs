@@ -145,4 +145,11 @@ public class AccountTests
         Assert.Contains("<td>" + mine + "</td>", me.Html);
         Assert.DoesNotContain(theirs, me.Html);
     }
+
+    [Fact]
+    public void SavingTheBlankSiteOwnerFormSaysThereIsNoSuchAccount()
+    {
+        var b = Browser.LoggedIn().Get("ModifyWebUserDetail.aspx").Post("Button1", "TextAccount", Db.Unique("web"));
+        Assert.Contains("数据不存在", b.Html);
+    }
 }

@@ -61,6 +61,8 @@ namespace WebApplication2
 						ADOHelper ado=new ADOHelper();
 
 						DataSet myds=ado.getDataset("select * from AdvDetailed where id='"+id.Replace("'","''")+"'");
+						if(myds.Tables[0].Rows.Count==0)
+							ADOHelper.alertmsg("数据不存在！","AdvDetailList.aspx");
 						if(myds.Tables[0].Rows[0]["AcceptAppearance"].ToString()=="3"){
 							Response.Redirect("check_advdetail.aspx?id="+id);
 						}
@@ -123,7 +125,11 @@ namespace WebApplication2
 			int advlevel=Convert.ToInt32(DropDownList1.SelectedValue);
 
 			SqlDataReader read=ado.getReader("select AdvListId from AdvDetailed where id='"+id.Replace("'","''")+"'");
-			read.Read();
+			if(!read.Read())
+			{
+				read.Close();
+				ADOHelper.alertmsg("数据不存在！","AdvDetailList.aspx");
+			}
 			string advlistid=read["AdvListId"].ToString();
 			read.Close();
 			read=ado.getReader("select AdvType from AdvList where id='"+advlistid.Replace("'","''")+"'");

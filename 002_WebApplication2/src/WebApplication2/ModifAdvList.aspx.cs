@@ -112,7 +112,7 @@ namespace WebApplication2
 						else
 						{
 							read.Close();
-							ADOHelper.alertmsg("数据不存在！",Request.UrlReferrer.ToString());
+							ADOHelper.alertmsg("数据不存在！",Request.UrlReferrer==null ? "AdvList.aspx" : Request.UrlReferrer.ToString());
 						}						
 					}
 				}

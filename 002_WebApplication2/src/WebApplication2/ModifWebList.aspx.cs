@@ -68,7 +68,7 @@ namespace WebApplication2
                         // Doubling each single quote keeps the id inside the quoted literal.
                         System.Data.SqlClient.SqlDataReader da = ado.getReader("select * from Website where id='" + bid.Replace("'", "''") + "'");
                         // With no matching row, the form stays empty and the user is sent back to
-                        // the referring page with a message.
+                        // the referring page, or to the list when there is none, with a message.
                         if(da.Read())
                         {
                             Label1.Text = da["UserName"].ToString();
@@ -91,7 +91,7 @@ namespace WebApplication2
                         else
                         {
                             da.Close();
-                            CALDATO.ADOHelper.alertmsg("数据不存在！", Request.UrlReferrer.ToString());
+                            CALDATO.ADOHelper.alertmsg("数据不存在！", Request.UrlReferrer == null ? "WebList.aspx" : Request.UrlReferrer.ToString());
                         }
                     }
 
@@ -145,6 +145,11 @@ namespace WebApplication2
             // The UPDATE is generated from the SELECT above and covers only the columns changed
             // below.
             System.Data.SqlClient.SqlCommandBuilder mycmdbuilder = new System.Data.SqlClient.SqlCommandBuilder(da1);
+            if (ds1.Tables[0].Rows.Count == 0)
+            {
+                ado.conn.Close();
+                CALDATO.ADOHelper.alertmsg("数据不存在！", "WebList.aspx");
+            }
             DataRow ds1dr = ds1.Tables[0].Rows[0];
             ds1dr.BeginEdit();
             ds1dr["Introduce"] = Introduce;

@@ -58,9 +58,11 @@ namespace WebApplication2
                     {
                         string bid = Request.Params["id"].ToString();
                         CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
-                        // Every read below uses Rows[0]. An id with no matching row throws here
-                        // instead of showing a message.
+                        // Every read below uses Rows[0], so an id with no matching row is reported
+                        // first.
                         System.Data.DataSet ds = ado.getDataset("select * from ApplicationAdv where id='" + bid.Replace("'", "''") + "'");
+                        if (ds.Tables[0].Rows.Count == 0)
+                            CALDATO.ADOHelper.alertmsg("数据不存在！", "Webregedadv.aspx");
                         Label1.Text = ds.Tables[0].Rows[0]["WebUserName"].ToString();
                         TextBox1.Text = ds.Tables[0].Rows[0]["WebsiteId"].ToString();
                         TextBox2.Text = ds.Tables[0].Rows[0]["AdvListId"].ToString();

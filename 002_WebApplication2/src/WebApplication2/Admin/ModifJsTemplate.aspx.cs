@@ -59,7 +59,11 @@ namespace WebApplication2.Admin
                         CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
                         // Doubling each single quote keeps the id inside the quoted literal.
                         System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from Template where id='" + bh.Replace("'", "''") + "'");
-                        dr.Read();
+                        if (!dr.Read())
+                        {
+                            dr.Close();
+                            CALDATO.ADOHelper.alertmsg("数据不存在！", "JsTemplate.aspx");
+                        }
                         Label1.Text = dr["id"].ToString();
                         TextBox3.Text = dr["bh"].ToString();
                         TextBox4.Text = dr["Title"].ToString();

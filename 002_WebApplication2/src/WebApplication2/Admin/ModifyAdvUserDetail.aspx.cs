@@ -72,7 +72,7 @@ namespace WebApplication2.Admin
                 {
                     {
                         // Without a name parameter, no row is loaded. Button1_Click still reads
-                        // the same parameter when saving.
+                        // the same parameter when saving, finds no row and says so.
                         if (Request.Params["name"] != null)
                         {
                             string UserName = Request.Params["name"].ToString();
@@ -175,18 +175,23 @@ namespace WebApplication2.Admin
             DateTime atime = System.DateTime.Now;
             string hostip = Request.UserHostAddress.ToString();
             string page = Request.Url.ToString();
-            string rpage = Request.UrlReferrer.ToString();
-            string log = "修改" + Request.Params["name"].ToString() + "用户资料";
+            string rpage = Convert.ToString(Request.UrlReferrer);
+            string log = "修改" + Request.Params["name"] + "用户资料";
             string UserType = RBLUserType.SelectedValue.ToString();
 
             DataSet ds = new DataSet();
             // The row is found by the original name in the query string, not by TextAccount. An
             // edited account name therefore still locates the old row.
             System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter("select * from AdvHost where UserName=@name", ado.conn);
-            da.SelectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", Request.Params["name"].ToString()));
+            da.SelectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", Request.Params["name"] ?? ""));
             ado.conn.Open();
             da.Fill(ds);
             System.Data.SqlClient.SqlCommandBuilder mycmdbuilder = new System.Data.SqlClient.SqlCommandBuilder(da);
+            if (ds.Tables[0].Rows.Count == 0)
+            {
+                ado.conn.Close();
+                CALDATO.ADOHelper.alertmsg("数据不存在！", "UserSearchadv.aspx");
+            }
             DataRow dr = ds.Tables[0].Rows[0];
             dr.BeginEdit();
             // This can rename the account. Later links carrying the old name will no longer find

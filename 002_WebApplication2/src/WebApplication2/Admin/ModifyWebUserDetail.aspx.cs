@@ -12,7 +12,8 @@ namespace WebApplication2.Admin
 {
     /// <summary>
     /// Edits one site-owner account in WebsiteHost, picked by the "name" request parameter. Access
-    /// needs role code 4 or the all-access code 0. Without a name, the form stays blank.
+    /// needs role code 4 or the all-access code 0. Without a name, the form stays blank and
+    /// saving it finds no row.
     /// </summary>
     public class ModifyWebUserDetail : System.Web.UI.Page
     {
@@ -133,11 +134,16 @@ namespace WebApplication2.Admin
             System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter("select * from WebsiteHost where UserName=@name", ado.conn);
             // The row is found by the original name in the query string, so a changed TextAccount
             // renames that same row.
-            da.SelectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", Request.Params["name"].ToString()));
+            da.SelectCommand.Parameters.Add(new System.Data.SqlClient.SqlParameter("@name", Request.Params["name"] ?? ""));
             ado.conn.Open();
             da.Fill(ds);
             // The generated UPDATE covers only the columns assigned below.
             System.Data.SqlClient.SqlCommandBuilder mycmdbuilder = new System.Data.SqlClient.SqlCommandBuilder(da);
+            if (ds.Tables[0].Rows.Count == 0)
+            {
+                ado.conn.Close();
+                CALDATO.ADOHelper.alertmsg("数据不存在！", "UserSearchhweb.aspx");
+            }
             DataRow dr = ds.Tables[0].Rows[0];
             dr.BeginEdit();
             dr["UserName"] = TextAccount.Text;

@@ -65,7 +65,7 @@ namespace WebApplication2.Admin
                             }
                             else
                             {
-                                CALDATO.ADOHelper.alertmsg("没有此用户的数据！",Request.UrlReferrer.ToString());
+                                CALDATO.ADOHelper.alertmsg("没有此用户的数据！",Request.UrlReferrer==null ? "UserSearchadv.aspx" : Request.UrlReferrer.ToString());
                             }
                             Rsstation.Close();
                         }
