@@ -66,6 +66,7 @@ public class HelperTests
         Assert.True(ADOHelper.pass(user, "17"));
         Assert.True(ADOHelper.pass(user, "3"));
         Assert.False(ADOHelper.pass(user, "7"));
+        Assert.False(ADOHelper.pass(Db.Unique("nobody"), "0"));
     }
 
     [Fact]

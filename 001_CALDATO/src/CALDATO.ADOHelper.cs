@@ -254,8 +254,7 @@ namespace CALDATO
             SqlCommand command = new SqlCommand("select Role from SystemUser where UserName=@name", conn);
             command.Parameters.AddWithValue("@name", name ?? string.Empty);
             SqlDataReader sd = command.ExecuteReader();
-            sd.Read();
-            role = sd["Role"].ToString();
+            role = sd.Read() ? sd["Role"].ToString() : "";
             //把角色用DE#格式分开  
             for (int J = 0; J < role.Length; )
             {
