@@ -41,7 +41,7 @@ public class WebsiteTests
         b.Get("WebList.aspx?webid=" + id);
         Assert.Contains("<td>" + owner + "新站</td>", b.Html);
         Assert.Contains("论坛博客", b.Html);
-        Assert.Contains("☆☆☆☆☆<", b.Html);
+        Assert.Contains("<td>☆☆☆☆</td>", b.Html);
         Assert.Contains("数据不存在", b.Get("ModifWebList.aspx?id=0").Html);
     }
 

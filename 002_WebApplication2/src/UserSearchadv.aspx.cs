@@ -231,7 +231,7 @@ using System.Data.SqlClient;namespace temp
 			else if(e.CommandName.ToLower()=="modif")
 			{
 			string username=db_sql.getDataset("select UserName from AdvHost where id='"+DataGrid1.DataKeys[e.Item.ItemIndex].ToString()+"'").Tables[0].Rows[0]["UserName"].ToString();
-			Response.Redirect("ModifyAdvUserDetail.aspx?name="+username);
+			Response.Redirect("ModifyAdvUserDetail.aspx?name="+Server.UrlEncode(username));
 			}
 		}
 		private void DataGrid1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
@@ -256,20 +256,21 @@ using System.Data.SqlClient;namespace temp
 		private void dpdatebind()
 		{
 			System.DateTime now=System.DateTime.Now;
+			System.DateTime next=now.AddDays(1);
 			dpyear1.Items.Add("--");
 			dpyear1.Items[0].Value="2004";
 			dpyear2.Items.Add("--");
-			dpyear2.Items[0].Value=now.Year.ToString();
+			dpyear2.Items[0].Value=next.Year.ToString();
 
 			dpmonth1.Items.Add("--");
 			dpmonth1.Items[0].Value="1";
 			dpmonth2.Items.Add("--");
-			dpmonth2.Items[0].Value=now.Month.ToString();
+			dpmonth2.Items[0].Value=next.Month.ToString();
 
 			dpday1.Items.Add("--");
 			dpday1.Items[0].Value="1";
 			dpday2.Items.Add("--");
-			dpday2.Items[0].Value=(now.Day+1).ToString();
+			dpday2.Items[0].Value=next.Day.ToString();
 			
 			for(int i=2004;i<=now.Year;i++)
 			{

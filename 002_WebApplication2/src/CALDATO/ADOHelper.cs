@@ -22,7 +22,6 @@ namespace CALDATO
 			string FilePath=System.IO.Path.GetFullPath(server.MapPath("../count/gg/"+PageId));
 			if(FilePath.Length<=GgDir.Length || String.Compare(FilePath,0,GgDir,0,GgDir.Length,true)!=0)
 				throw new ArgumentException("Invalid advertisement id.","id");
-			System.IO.StreamWriter sw=System.IO.File.CreateText(FilePath);
 			int bh=0;
 			if(stype==2)
 				bh=13;
@@ -52,6 +51,7 @@ namespace CALDATO
 				s=s.Replace("#CountFilePath#",System.Configuration.ConfigurationSettings.AppSettings["CountFilePath"]);
 				s=s.Replace("#AdvDetailedId#",id);	
 
+				System.IO.StreamWriter sw=System.IO.File.CreateText(FilePath);
 				sw.WriteLine(s);
 				sw.Close();
 				 ado.execSql("update AdvDetailed set AcceptAppearance='1',IsMake='1' where id='" + (id == null ? string.Empty : id.Replace("'", "''")) + "'");

@@ -122,6 +122,8 @@ namespace WebApplication2
 
         private void Button1_Click(object sender, System.EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
             CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
             // Saving writes SelectedValue, but loading selects by position. Each item's value must
             // equal its position plus one for a value to round-trip unchanged.

@@ -189,18 +189,19 @@ namespace WebApplication2
 		private void dpdatebind()
 		{
 			DateTime now=DateTime.Now;
+			DateTime next=now.AddDays(1);
 			dpyear1.Items.Add("--");
 			dpyear1.Items[0].Value="2004";
 			dpyear2.Items.Add("--");
-			dpyear2.Items[0].Value=now.Year.ToString();
+			dpyear2.Items[0].Value=next.Year.ToString();
 			dpmonth1.Items.Add("--");
 			dpmonth1.Items[0].Value="1";
 			dpmonth2.Items.Add("--");
-			dpmonth2.Items[0].Value=now.Month.ToString();
+			dpmonth2.Items[0].Value=next.Month.ToString();
 			dpday1.Items.Add("--");
 			dpday1.Items[0].Value="1";
 			dpday2.Items.Add("--");
-			dpday2.Items[0].Value=(now.Day+1).ToString();
+			dpday2.Items[0].Value=next.Day.ToString();
 			for(int y=2004;y<=now.Year;y++)
 			{
 				dpyear1.Items.Add(y.ToString());

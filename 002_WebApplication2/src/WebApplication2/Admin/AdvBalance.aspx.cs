@@ -115,7 +115,7 @@ namespace WebApplication2.Admin
 
 			//检查时间范围内广告是否结算
 			string begin_date=this.begdate.Value;
-			int result=help.execExecuteScalar("select count(*) from AdvCount where AdvDetailed='"+sqlstr(Label3.Text)+"' and IsPayment=1 and AddTime<='"+sqlstr(begin_date)+"'");
+			int result=help.execExecuteScalar("select count(*) from AdvCount where AdvListId='"+sqlstr(Label3.Text)+"' and IsPayment=1 and AddTime<='"+sqlstr(begin_date)+"'");
 			help.Dispose();
 			if(result>0)
 				Button1.Attributes.Add("onclick","return confirm('在此段时间之前有未结算的数据！是/否继续！');");

@@ -231,10 +231,10 @@ namespace WebApplication2.Admin
 
         private void ImageButton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            // The account name is placed in the query unencoded, so it must not contain '&', '#'
-            // or '='. "&&" leaves an empty pair, which the query parser skips, so db is still
-            // read. db names the table whose balance the add-funds page works on.
-            Response.Redirect("usermoneyadd.aspx?username=" + TextAccount.Text.Trim() + "&&db=AdvHost");
+            // The account name is URL-encoded into the query. "&&" leaves an empty pair, which the
+            // query parser skips, so db is still read. db names the table whose balance the
+            // add-funds page works on.
+            Response.Redirect("usermoneyadd.aspx?username=" + Server.UrlEncode(TextAccount.Text.Trim()) + "&&db=AdvHost");
         }
     }
 }

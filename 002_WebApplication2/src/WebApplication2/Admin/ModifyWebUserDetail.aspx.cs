@@ -197,10 +197,9 @@ namespace WebApplication2.Admin
 
         private void ImageButton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            // The account name is placed in the query unencoded, so it must not contain '&', '#'
-            // or '='. "&&" leaves an empty pair, which the query parser skips. db names the table
-            // whose balance the add-funds page works on.
-            Response.Redirect("usermoneyadd.aspx?username=" + TextAccount.Text.Trim() + "&&db=WebsiteHost");
+            // The account name is URL-encoded into the query. "&&" leaves an empty pair, which the
+            // query parser skips. db names the table whose balance the add-funds page works on.
+            Response.Redirect("usermoneyadd.aspx?username=" + Server.UrlEncode(TextAccount.Text.Trim()) + "&&db=WebsiteHost");
         }
     }
 }

@@ -144,7 +144,7 @@ namespace WebApplication2.Admin {
 
         public string Stars(int star) {
             string stars = "";
-            for (int i = 0; i <= star; i++) {
+            for (int i = 0; i < star; i++) {
                 stars = stars + "☆";
             }
             return stars;
