@@ -7,7 +7,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
 RUN=$ROOT/.run
-WEB=$ROOT/002_WebApplication2
+WEB=$ROOT/WebApplication2
 STARTED=${STARTED:-$RUN/started}
 export LANG=C.UTF-8 DOTNET_NOLOGO=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
 mkdir -p "$RUN/mail/cur" "$RUN/mail/new" "$RUN/mail/tmp" "$RUN/nginx"

@@ -9,7 +9,7 @@ using System.Xml.Linq;
 static class Db
 {
     public static readonly string WebRoot =
-        Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_WebApplication2"));
+        Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../WebApplication2"));
 
     public static string Setting(string key) => XDocument.Load(Path.Combine(WebRoot, "Web.config"))
         .Descendants("add").First(a => (string)a.Attribute("key") == key).Attribute("value").Value;
