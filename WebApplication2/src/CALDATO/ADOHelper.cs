@@ -171,7 +171,7 @@ namespace CALDATO
         //把网站ID和NAME 放入ARRALINST    
         public System.Collections.ArrayList GetWebsiteID()
         {
-            System.Collections.ArrayList arrAdvListID = new System.Collections.ArrayList();
+            System.Collections.ArrayList arrWebsiteID = new System.Collections.ArrayList();
             CheckConnection();
             SqlCommand cmd = new SqlCommand("select id,WebsiteName from Website", conn);
             try
@@ -179,7 +179,7 @@ namespace CALDATO
                 SqlDataReader dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    arrAdvListID.Add(dr["id"].ToString() + "&" + dr["WebsiteName"].ToString());
+                    arrWebsiteID.Add(dr["id"].ToString() + "&" + dr["WebsiteName"].ToString());
                 }
 
             }
@@ -191,12 +191,12 @@ namespace CALDATO
             {
                 conn.Close();
             }
-            return arrAdvListID;
+            return arrWebsiteID;
         }
         //把广广ID放入ARRALIST  
         public System.Collections.ArrayList GetAdvDetailID(string advlistid)
         {
-            System.Collections.ArrayList arrAdvListID = new System.Collections.ArrayList();
+            System.Collections.ArrayList arrAdvDetailID = new System.Collections.ArrayList();
             CheckConnection();
             SqlDataReader dr = null;
             SqlCommand cmd = new SqlCommand("select id,AdvTitle from AdvDetailed where advlistid=@advlistid", conn);
@@ -206,7 +206,7 @@ namespace CALDATO
                 dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    arrAdvListID.Add(dr["id"].ToString() + "&" + dr["AdvTitle"].ToString());
+                    arrAdvDetailID.Add(dr["id"].ToString() + "&" + dr["AdvTitle"].ToString());
                 }
             }
             catch (Exception e)
@@ -218,7 +218,7 @@ namespace CALDATO
                 if (dr != null) dr.Close();
                 conn.Close();
             }
-            return arrAdvListID;
+            return arrAdvDetailID;
         }
         public void CodeDomain()
         {

@@ -44,16 +44,16 @@ namespace WebApplication2
 			{
 				string _role=Session["Role"].ToString();
 				string[] _userrole=_role.Split('#'); 
-				bool first=false;
+				bool isRole=false;
 				for (int i=0;i<_userrole.Length;i++)
 				{
 					if(_userrole[i].Equals("9")||_userrole[i].Equals("0"))
 					{
-						first=true;
+						isRole=true;
 						break;
 					}					
 				}
-				if(first)
+				if(isRole)
 				{
 					if (!this.IsPostBack)
 					{
@@ -122,7 +122,7 @@ namespace WebApplication2
 		{
 			ADOHelper ado=new ADOHelper();
 			string id=Request.Params["getid"].ToString();
-			int advlevel=Convert.ToInt32(DropDownList1.SelectedValue);
+			int advFormat=Convert.ToInt32(DropDownList1.SelectedValue);
 
 			SqlDataReader read=ado.getReader("select AdvListId from AdvDetailed where id='"+id.Replace("'","''")+"'");
 			if(!read.Read())
@@ -134,11 +134,11 @@ namespace WebApplication2
 			read.Close();
 			read=ado.getReader("select AdvType from AdvList where id='"+advlistid.Replace("'","''")+"'");
 			read.Read();
-			int listlevel=Convert.ToInt32(read["AdvType"].ToString());
+			int advType=Convert.ToInt32(read["AdvType"].ToString());
 			read.Close();
 
 			//重排,重新生成,并得到当前广告ID传到广告弹出页面
-			ADOHelper.JsFile(Convert.ToInt32(Textbox4.Text),Convert.ToInt32(Textbox5.Text),TextBox8.Text,Textbox6.Text,advlevel,listlevel,id.ToString());
+			ADOHelper.JsFile(Convert.ToInt32(Textbox4.Text),Convert.ToInt32(Textbox5.Text),TextBox8.Text,Textbox6.Text,advFormat,advType,id.ToString());
 
 			string AcceptAppearance=DropDownList2.SelectedValue;
 			string AdvTitle=TextBox3.Text;

@@ -63,16 +63,16 @@ namespace WebApplication2
 			{
 				string _role=Session["Role"].ToString();
 				string[] _userrole=_role.Split('#'); 
-				bool first=false;
+				bool isRole=false;
 				for (int i=0;i<_userrole.Length;i++)
 				{
 					if(_userrole[i].Equals("8")||_userrole[i].Equals("0"))
 					{
-						first=true;
+						isRole=true;
 						break;
 					}					
 				}
-				if(first)
+				if(isRole)
 				{
 					if (!this.IsPostBack)
 					{

@@ -66,31 +66,31 @@ namespace WebApplication2
                         string bid = Request.Params["id"].ToString();
                         CALDATO.ADOHelper ado = new CALDATO.ADOHelper();  
                         // Doubling each single quote keeps the id inside the quoted literal.
-                        System.Data.SqlClient.SqlDataReader da = ado.getReader("select * from Website where id='" + bid.Replace("'", "''") + "'");
+                        System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from Website where id='" + bid.Replace("'", "''") + "'");
                         // With no matching row, the form stays empty and the user is sent back to
                         // the referring page, or to the list when there is none, with a message.
-                        if(da.Read())
+                        if(dr.Read())
                         {
-                            Label1.Text = da["UserName"].ToString();
-                            TextBox1.Text = da["ThedayvisitIp"].ToString();
-                            TextBox2.Text = da["ThedayvisitPv"].ToString();
-                            TextBox3.Text = da["Star"].ToString();
-                            TextBox4.Text = da["Alexa"].ToString();
-                            TextBox5.Text = da["WebsiteName"].ToString();
-                            TextBox6.Text = da["url"].ToString();
-                            TextBox7.Text = da["Introduce"].ToString();
+                            Label1.Text = dr["UserName"].ToString();
+                            TextBox1.Text = dr["ThedayvisitIp"].ToString();
+                            TextBox2.Text = dr["ThedayvisitPv"].ToString();
+                            TextBox3.Text = dr["Star"].ToString();
+                            TextBox4.Text = dr["Alexa"].ToString();
+                            TextBox5.Text = dr["WebsiteName"].ToString();
+                            TextBox6.Text = dr["url"].ToString();
+                            TextBox7.Text = dr["Introduce"].ToString();
                             // Appearance and WebsiteType are stored 1-based, while list positions
                             // start at 0. A stored Appearance of 2 selects the second item. The
                             // list items must follow the stored code order.
-                            DropDownList1.SelectedIndex = Convert.ToInt32(da["Appearance"].ToString()) - 1;
-                            DropDownList2.SelectedIndex = Convert.ToInt32(da["WebsiteType"].ToString()) - 1;
+                            DropDownList1.SelectedIndex = Convert.ToInt32(dr["Appearance"].ToString()) - 1;
+                            DropDownList2.SelectedIndex = Convert.ToInt32(dr["WebsiteType"].ToString()) - 1;
                             // The reader is closed on both branches, so the connection is released
                             // either way.
-                            da.Close();
+                            dr.Close();
                         }
                         else
                         {
-                            da.Close();
+                            dr.Close();
                             CALDATO.ADOHelper.alertmsg("数据不存在！", Request.UrlReferrer == null ? "WebList.aspx" : Request.UrlReferrer.ToString());
                         }
                     }
@@ -133,7 +133,7 @@ namespace WebApplication2
             string thedayvisitpv = TextBox2.Text;
             string alexa = TextBox4.Text;
             string name = TextBox5.Text;
-            string UserType = DropDownList2.SelectedValue;
+            string websiteType = DropDownList2.SelectedValue;
             string websiteurl = TextBox6.Text;
             string Introduce = TextBox7.Text;
 
@@ -156,7 +156,7 @@ namespace WebApplication2
             ds1dr.BeginEdit();
             ds1dr["Introduce"] = Introduce;
             ds1dr["url"] = websiteurl;
-            ds1dr["WebsiteType"] = UserType;
+            ds1dr["WebsiteType"] = websiteType;
             ds1dr["WebsiteName"] = name;
             // Text assigned to a typed column is converted by the DataRow. Text that cannot be
             // converted throws here, before anything is written.

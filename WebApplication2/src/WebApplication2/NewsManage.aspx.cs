@@ -89,7 +89,7 @@ namespace WebApplication2
                         cmd_str = "";
                         this.Label3.Visible = false;
                         dpdatebind();
-                        pageeEnable();
+                        pageEnable();
                         Bind(1);
                         Panel1.Visible = false;
                     }
@@ -103,7 +103,7 @@ namespace WebApplication2
 
 		}
 
-		private void pageeEnable()
+		private void pageEnable()
 		{
 			if(DataGrid1.Items.Count<=0)
 			{			

@@ -78,7 +78,7 @@ using System.Data.SqlClient;namespace temp
 
 						Label3.Visible=false;
 						dpdatebind();
-						pageeEnable();
+						pageEnable();
 					}
 				}
 				else
@@ -91,13 +91,13 @@ using System.Data.SqlClient;namespace temp
 		{	
 			int pagesize=20;
 			int pagenum;
-			int page=(record-1)*pagesize;
+			int startRow=(record-1)*pagesize;
 			string connectionString = ConfigurationSettings.AppSettings["ConnectionString"];
 			SqlConnection conn=new SqlConnection(connectionString);
 			SqlDataAdapter adp=new SqlDataAdapter("select * from AdvHost"+cmdtext,conn);
 			AddSearchParameters(adp.SelectCommand);
 			DataSet ds=new DataSet();
-			adp.Fill(ds,page,pagesize,"websit");
+			adp.Fill(ds,startRow,pagesize,"websit");
 			DataGrid1.DataSource=ds;
 			DataGrid1.DataBind();
 			conn.Close();
@@ -169,7 +169,7 @@ using System.Data.SqlClient;namespace temp
 		/// <summary>
 		/// 设置上下页按钮状态
 		/// </summary>
-		private void pageeEnable()
+		private void pageEnable()
 		{
 			if(DataGrid1.Items.Count<=0)
 			{
@@ -241,7 +241,7 @@ using System.Data.SqlClient;namespace temp
 				delbtn.Attributes.Add("onclick","return confirm('确认要删除吗？');");
 		}
 
-		private bool haveRecod()
+		private bool noRecord()
 		{
 			if(DataGrid1.Items.Count>0)
 				return false;
@@ -303,7 +303,7 @@ using System.Data.SqlClient;namespace temp
 			searchDate2=date2;
 			cmd_str=" where UserName like @UserName and Name like @Name  and UserType "+type+" and Appearance "+state+" and RegDate>=@RegDate1 and  RegDate<=@RegDate2";
 			Bind(1,cmd_str);	
-			Label3.Visible=haveRecod();
+			Label3.Visible=noRecord();
 		}
 
 		private void DropDownList1_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -32,13 +32,13 @@ namespace WebApplication2.Admin
 				else
 				{
 					string Role;
-					string [] Got;
+					string [] roles;
 					bool flag=false;
 					Role = Session["Role"].ToString();
-					Got = Role.Split('#');
-					for (int i=0;i<Got.Length;i++)
+					roles = Role.Split('#');
+					for (int i=0;i<roles.Length;i++)
 					{
-						if(Got[i].Equals("7")||Got[i].Equals("0"))
+						if(roles[i].Equals("7")||roles[i].Equals("0"))
 						{
 							flag=true;
 							break;

@@ -38,16 +38,16 @@ namespace WebApplication2.Admin
 			{
 				string _role=Session["Role"].ToString();
 				string[] _userrole=_role.Split('#'); 
-				bool first=false;
+				bool isRole=false;
 				for (int i=0;i<_userrole.Length;i++)
 				{
 					if(_userrole[i].Equals("17")||_userrole[i].Equals("0"))
 					{
-						first=true;
+						isRole=true;
 						break;
 					}					
 				}
-				if(first)
+				if(isRole)
 				{
 					if (!this.IsPostBack) 
 					{
@@ -79,14 +79,14 @@ namespace WebApplication2.Admin
 			sqlconn.Close(); 
 			SqlCommand cmd=new SqlCommand("select count(*) from Template",sqlconn);
 			sqlconn.Open();		  	 
-			int tatol=(int)cmd.ExecuteScalar();   
+			int total=(int)cmd.ExecuteScalar();   
 			sqlconn.Close();
-			pagecount=tatol%pagesize==0?tatol/pagesize:tatol/pagesize+1;
+			pagecount=total%pagesize==0?total/pagesize:total/pagesize+1;
 			Label2.Text=pagecount.ToString();
 			if (DataGrid1.Items.Count > 0)
 			{
 				Label1.Text=record.ToString();
-				Label4.Text=tatol.ToString();
+				Label4.Text=total.ToString();
 				DropDownList1.Items.Clear();
 				 
 				for(int i=1;i <= int.Parse(Label2.Text);i++)
@@ -162,18 +162,18 @@ namespace WebApplication2.Admin
 		private void DataGrid1_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{   
  
-			String adjunctid = Convert.ToString(DataGrid1.DataKeys[e.Item.ItemIndex]);
+			String id = Convert.ToString(DataGrid1.DataKeys[e.Item.ItemIndex]);
 
 
 			if(e.CommandName.ToLower()=="delete")
 			{
 				ADOHelper db=new ADOHelper();			
-				db.execSql("delete from Template where id='"+ adjunctid.Replace("'","''") +"'");
+				db.execSql("delete from Template where id='"+ id.Replace("'","''") +"'");
 				Bind(1);
 			}
 			if(e.CommandName.ToLower()=="edit")
 			{
-				Response.Redirect("ModifJsTemplate.aspx?id="+adjunctid);  
+				Response.Redirect("ModifJsTemplate.aspx?id="+id);  
 			}			  
 		}		 
 

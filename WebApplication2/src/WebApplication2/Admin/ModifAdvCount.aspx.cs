@@ -40,16 +40,16 @@ namespace WebApplication2.Admin
 			{
 				string _role=Session["Role"].ToString();
 				string[] _userrole=_role.Split('#'); 
-				bool first=false;
+				bool isRole=false;
 				for (int i=0;i<_userrole.Length;i++)
 				{
 					if(_userrole[i].Equals("10")||_userrole[i].Equals("0"))
 					{
-						first=true;
+						isRole=true;
 						break;
 					}					
 				}
-				if(first)
+				if(isRole)
 				{
 					if (!this.IsPostBack)
 					{

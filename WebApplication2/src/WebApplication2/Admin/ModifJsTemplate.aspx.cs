@@ -55,10 +55,10 @@ namespace WebApplication2.Admin
                     // overwrite the edited text before Button1_Click reads it.
                     if(!Page.IsPostBack)
                     {
-                        string bh = Request.Params["id"].ToString();
+                        string id = Request.Params["id"].ToString();
                         CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
                         // Doubling each single quote keeps the id inside the quoted literal.
-                        System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from Template where id='" + bh.Replace("'", "''") + "'");
+                        System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from Template where id='" + id.Replace("'", "''") + "'");
                         if (!dr.Read())
                         {
                             dr.Close();

@@ -219,7 +219,7 @@ namespace WebApplication2.Admin
             dr["Commission"] = Convert.ToInt32(commi);
             dr["Money"] = Convert.ToDouble(money);
             // An empty password box keeps the stored password. Only non-empty text is passed
-            // through SB.ADOHelper.Encrypt and written.
+            // through CALDATO.ADOHelper.Encrypt and written.
             if (!(TextPwd.Text == null || TextPwd.Text == ""))
                 dr["PassWord"] = CALDATO.ADOHelper.Encrypt(psw);
             dr.EndEdit();

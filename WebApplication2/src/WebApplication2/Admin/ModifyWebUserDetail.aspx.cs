@@ -165,7 +165,7 @@ namespace WebApplication2.Admin
             dr["Money"] = Convert.ToDouble(Textmoney.Text);
             dr["Cardnumber"] = Textcard.Text;
             // An empty password box keeps the stored password. Only non-empty text is passed
-            // through SB.ADOHelper.Encrypt and written.
+            // through CALDATO.ADOHelper.Encrypt and written.
             if (!(TextPwd.Text == null || TextPwd.Text == ""))
                 dr["PassWord"] = CALDATO.ADOHelper.Encrypt(TextPwd.Text);
             dr.EndEdit();

@@ -51,7 +51,7 @@ namespace WebApplication2.Admin
                     if (!this.Page.IsPostBack)
                     {
                         Bind(1);
-                        pageeEnable();
+                        pageEnable();
                     }
                 }
                 else
@@ -64,7 +64,7 @@ namespace WebApplication2.Admin
 
   
 
-		private void pageeEnable()
+		private void pageEnable()
 		{
 			if(DataGrid1.Items.Count<=0)
 			{			

@@ -36,15 +36,15 @@ namespace WebApplication2.Admin {
         private void Page_Load(object sender, EventArgs e) {
             if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
                 Response.Redirect("login.aspx"); ;
-            string[] para = Session["Role"].ToString().Split('#');
-            bool bo = false;
-            for (int i = 0; i < para.Length; i++) {
-                if (para[i].Equals("13") || para[i].Equals("0")) {
-                    bo = true;
+            string[] roles = Session["Role"].ToString().Split('#');
+            bool isRole = false;
+            for (int i = 0; i < roles.Length; i++) {
+                if (roles[i].Equals("13") || roles[i].Equals("0")) {
+                    isRole = true;
                     break;
                 }
             }
-            if (bo) {
+            if (isRole) {
                 if (!this.Page.IsPostBack) {
 
                     if (Request.Params["webid"] == null || Request.Params["webid"].ToString() == "") {
@@ -71,10 +71,10 @@ namespace WebApplication2.Admin {
             string strcon = System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"];
             SqlConnection mycon = new SqlConnection(strcon);
             string sqlstr = "select * from Website" + cmd_str + " order by id desc";
-            SqlDataAdapter mycom = new SqlDataAdapter(sqlstr, mycon);
-            mycom.SelectCommand.Parameters.Add(new SqlParameter("@para", cmdpara == null ? "" : cmdpara));
+            SqlDataAdapter myadapter = new SqlDataAdapter(sqlstr, mycon);
+            myadapter.SelectCommand.Parameters.Add(new SqlParameter("@para", cmdpara == null ? "" : cmdpara));
             DataSet myset = new DataSet();
-            mycom.Fill(myset, pagerecord, pagesize, "websit");
+            myadapter.Fill(myset, pagerecord, pagesize, "websit");
             this.DataGrid1.DataSource = myset;
             this.DataGrid1.DataBind();
 

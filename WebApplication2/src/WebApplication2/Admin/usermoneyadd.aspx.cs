@@ -56,18 +56,18 @@ namespace WebApplication2.Admin
                                 db_sql.conn.Open();
                             SqlCommand readcmd = new SqlCommand("select * from "+db+" where UserName=@UserName",db_sql.conn);
                             readcmd.Parameters.Add("@UserName",SqlDbType.NVarChar).Value=username;
-                            SqlDataReader Rsstation = readcmd.ExecuteReader(CommandBehavior.CloseConnection);
-                            if(Rsstation.Read())
+                            SqlDataReader rs = readcmd.ExecuteReader(CommandBehavior.CloseConnection);
+                            if(rs.Read())
                             {
-                                Label1.Text = Rsstation["UserName"].ToString();
-                                Label2.Text = Rsstation["id"].ToString();
-                                Label4.Text = Rsstation["Money"].ToString();
+                                Label1.Text = rs["UserName"].ToString();
+                                Label2.Text = rs["id"].ToString();
+                                Label4.Text = rs["Money"].ToString();
                             }
                             else
                             {
                                 CALDATO.ADOHelper.alertmsg("没有此用户的数据！",Request.UrlReferrer==null ? "UserSearchadv.aspx" : Request.UrlReferrer.ToString());
                             }
-                            Rsstation.Close();
+                            rs.Close();
                         }
                     }
                     else
