@@ -14,7 +14,6 @@ namespace CALDATO
 		{
 			System.Web.HttpServerUtility server=System.Web.HttpContext.Current.Server; 
 			ADOHelper ado=new ADOHelper();
-			string AdvPath=System.Configuration.ConfigurationSettings.AppSettings["AdvImagePath"];
 			string PageId=id+".aspx";
 			string GgDir=System.IO.Path.GetFullPath(server.MapPath("../count/gg/"));
 			if(!GgDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))

@@ -63,9 +63,7 @@ namespace CALDATO
             try
             {
                 SqlCommand objcommand = new SqlCommand(cmd, conn);
-                int returnValue = Convert.ToInt32(objcommand.ExecuteNonQuery().ToString());
-
-                return returnValue;
+                return objcommand.ExecuteNonQuery();
             }
             catch (Exception e)
             {
@@ -312,9 +310,7 @@ namespace CALDATO
         //加密方法  
         public static string Encrypt(string password)
         {
-            string hashPassword =
-            System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(password, "MD5");
-            return hashPassword;
+            return System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(password, "MD5");
         }
 
         /// <summary>
@@ -335,7 +331,6 @@ namespace CALDATO
             System.Web.HttpServerUtility Server;
             Server = System.Web.HttpContext.Current.Server;
             ADOHelper SqlH = new ADOHelper();
-            string AdvImagePath = System.Configuration.ConfigurationSettings.AppSettings["AdvImagePath"];
             string AdvDetailedId = id + ".aspx";
             string textFile;
             string myjspath = Server.MapPath("../count/gg/" + AdvDetailedId);

@@ -138,7 +138,7 @@ namespace WebApplication2
 			read.Close();
 
 			//重排,重新生成,并得到当前广告ID传到广告弹出页面
-			ADOHelper.JsFile(Convert.ToInt32(Textbox4.Text),Convert.ToInt32(Textbox5.Text),TextBox8.Text,Textbox6.Text,advFormat,advType,id.ToString());
+			ADOHelper.JsFile(Convert.ToInt32(Textbox4.Text),Convert.ToInt32(Textbox5.Text),TextBox8.Text,Textbox6.Text,advFormat,advType,id);
 
 			string AcceptAppearance=DropDownList2.SelectedValue;
 			string AdvTitle=TextBox3.Text;

@@ -128,7 +128,7 @@ namespace WebApplication2
             // Saving writes SelectedValue, but loading selects by position. Each item's value must
             // equal its position plus one for a value to round-trip unchanged.
             string appearance = DropDownList1.SelectedValue;
-            string star = TextBox3.Text.ToString();
+            string star = TextBox3.Text;
             string thedayvisitip = TextBox1.Text;
             string thedayvisitpv = TextBox2.Text;
             string alexa = TextBox4.Text;

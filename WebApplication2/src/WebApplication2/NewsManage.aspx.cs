@@ -38,7 +38,7 @@ namespace WebApplication2
         private string cmdstr { get { return (string)ViewState["cmdstr"]; } set { ViewState["cmdstr"] = value; } }
         public string cmd_str
         {
-            get { return cmdstr.ToString(); }
+            get { return cmdstr; }
             set { cmdstr = value; }
         }
         protected System.Web.UI.WebControls.Label Label2;
@@ -59,7 +59,7 @@ namespace WebApplication2
         private string id { get { return (string)ViewState["id"]; } set { ViewState["id"] = value; } }
         public string getid
         {
-            get { return id.ToString(); }
+            get { return id; }
             set { id = value; }
         }
    
@@ -163,9 +163,9 @@ namespace WebApplication2
 		//点击分页按钮时改变页码
 		private void gopage(object sender, System.EventArgs e)
 		{
-			int currentpage=System.Convert.ToInt32(Label1.Text.ToString());
-			int allpage=System.Convert.ToInt32(Label2.Text.ToString());
-			switch(((LinkButton)sender).CommandArgument.ToString())
+			int currentpage=System.Convert.ToInt32(Label1.Text);
+			int allpage=System.Convert.ToInt32(Label2.Text);
+			switch(((LinkButton)sender).CommandArgument)
 			{
 				case "pre":
 					if(currentpage>1)
@@ -290,7 +290,7 @@ namespace WebApplication2
 		{
             CALDATO.ADOHelper ADO = new CALDATO.ADOHelper();
 			//获取数据表格中的主键ID号，即新闻记录的id号
-            getid = DataGrid1.DataKeys[Convert.ToInt32(e.Item.ItemIndex)].ToString();
+            getid = DataGrid1.DataKeys[e.Item.ItemIndex].ToString();
             //获取动作名称即那个按钮
             if (e.CommandName.ToLower() == "delete")
 			{//如果是删除按钮 则以前的修改按钮x消息
@@ -345,7 +345,7 @@ namespace WebApplication2
 				string ToUserName=Txtreceive.Text;
 				string ToAffairs=Dropdownlist5.SelectedValue;
 					 //新闻是否有内容，没有则作出提示
-				if(Request.Params["content"]==null || Request.Params["content"].ToString()=="")
+				if(Request.Params["content"]==null || Request.Params["content"]=="")
 				{
 					Response.Write("<script>alert(\"输入新闻内容！\")</script>");
 				}
@@ -360,7 +360,7 @@ namespace WebApplication2
             }
 				else{
 			 		//对内容进行HTML编码
-					string content=Server.HtmlEncode(Request.Params["content"].ToString());
+					string content=Server.HtmlEncode(Request.Params["content"]);
 					//数据更新
 					DataSet myDataSet=new DataSet();
 					SqlDataAdapter da =new SqlDataAdapter("select * from News where id='"+getid+"'",ADO.conn);

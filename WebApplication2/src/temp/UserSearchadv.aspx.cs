@@ -6,7 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Configuration;
-using System.Data.SqlClient;namespace temp
+using System.Data.SqlClient;
+namespace temp
 {
 	/// <summary>
 	/// UserSearchadv 的摘要说明。
@@ -45,7 +46,7 @@ using System.Data.SqlClient;namespace temp
 		{
 			get
 			{
-				return cmdstr.ToString();
+				return cmdstr;
 			}
 			set
 			{
@@ -143,9 +144,9 @@ using System.Data.SqlClient;namespace temp
 		/// </summary>
 		private void gopage(object sender, System.EventArgs e)
 		{
-			int currpage = System.Convert.ToInt32(Label1.Text.ToString());
-			int pagenum=System.Convert.ToInt32(Label2.Text.ToString());
-			string flag = ((LinkButton)sender).CommandArgument.ToString();			
+			int currpage = System.Convert.ToInt32(Label1.Text);
+			int pagenum=System.Convert.ToInt32(Label2.Text);
+			string flag = ((LinkButton)sender).CommandArgument;			
 			switch(flag)
 			{
 				case "pre":
@@ -291,10 +292,10 @@ using System.Data.SqlClient;namespace temp
 		private void Button2_Click(object sender, System.EventArgs e)
 		{
 			CALDATO.ADOHelper db_sql=new CALDATO.ADOHelper();
-			string UserName=CALDATO.ADOHelper.inputText(TextBox2.Text.ToString());
-			string Name=CALDATO.ADOHelper.inputText(TextBox4.Text.ToString());
-			string type=dptype.SelectedValue.ToString();
-			string state=dpstate.SelectedValue.ToString();
+			string UserName=CALDATO.ADOHelper.inputText(TextBox2.Text);
+			string Name=CALDATO.ADOHelper.inputText(TextBox4.Text);
+			string type=dptype.SelectedValue;
+			string state=dpstate.SelectedValue;
 			string date1=CALDATO.ADOHelper.inputText(dpyear1.SelectedValue+"-"+dpmonth1.SelectedValue+"-"+dpday1.SelectedValue);
 			string date2=CALDATO.ADOHelper.inputText(dpyear2.SelectedValue+"-"+dpmonth2.SelectedValue+"-"+dpday2.SelectedValue);
 			searchUserName=UserName;

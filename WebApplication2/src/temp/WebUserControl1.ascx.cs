@@ -47,7 +47,7 @@ namespace temp
 		{
 			//把数据直接插入数据库
 			CALDATO.ADOHelper  ado=new CALDATO.ADOHelper();//定义数据库访问类对象
-			string   用户名= userid.Text.ToString();     //签到人
+			string   用户名= userid.Text;     //签到人
 			DateTime   日期时间=DateTime.Now; //签到时间
 			string   Ip地址= Request.UserHostAddress.ToString();//签到人Ip地址
 			string   访问的网址 = Request.Url.ToString().Replace("'", "''");       //签到的网址

@@ -65,8 +65,7 @@ namespace WebApplication2.Admin
 				ADOHelper.alertmsg("没有数据！","AdvFinance.aspx");
 			}
 			string AdvListId=read["AdvListId"].ToString();
-			string dindan=read["AdvDetailed"].ToString();
-			Label3.Text=AdvListId.ToString();
+			Label3.Text=AdvListId;
 			Label2.Text=read["AdvTitle"].ToString();
 			switch(Convert.ToInt32(read["Payperiod"].ToString()))
 			{
@@ -130,10 +129,6 @@ namespace WebApplication2.Admin
 		private void pay(int p)
 		{
 			DateTime now=DateTime.Now;
-			string d="";
-			string y=now.Year.ToString();
-			d+="-"+now.Month.ToString();
-			d+="-"+now.Day.ToString();
 			this.enddate.Value=now.ToShortDateString();
 			switch(p)
 			{

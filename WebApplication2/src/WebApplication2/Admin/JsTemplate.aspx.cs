@@ -70,7 +70,7 @@ namespace WebApplication2.Admin
 			pagesize=20;	  //每页记录数量		    
 			currec=(record-1)*pagesize;
 			string _sqlconnstr=ConfigurationSettings.AppSettings["ConnectionString"];
-			SqlConnection sqlconn=new SqlConnection(@_sqlconnstr);  
+			SqlConnection sqlconn=new SqlConnection(_sqlconnstr);  
 			SqlDataAdapter sqladp=new SqlDataAdapter("select * from Template order by id desc",sqlconn);
 			DataSet ds=new DataSet();
 			sqladp.Fill(ds,currec,pagesize,"websit");
@@ -106,9 +106,9 @@ namespace WebApplication2.Admin
 		}
 		private void gopage(object sender, System.EventArgs e)   //获取选择的页
 		{
-			int record= Convert.ToInt32(Label1.Text.ToString());
-			int recount= Convert.ToInt32(Label2.Text.ToString());
-			string argument =((LinkButton)sender).CommandArgument.ToString();
+			int record= Convert.ToInt32(Label1.Text);
+			int recount= Convert.ToInt32(Label2.Text);
+			string argument =((LinkButton)sender).CommandArgument;
 			switch (argument)
 			{
 				case "pre":

@@ -75,7 +75,7 @@ namespace WebApplication2.Admin
                         // the same parameter when saving, finds no row and says so.
                         if (Request.Params["name"] != null)
                         {
-                            string UserName = Request.Params["name"].ToString();
+                            string UserName = Request.Params["name"];
                             CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
                             // Doubling each single quote keeps the name inside the quoted literal.
                             System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from AdvHost where UserName='" + UserName.Replace("'", "''") + "'");
@@ -171,13 +171,7 @@ namespace WebApplication2.Admin
             string Tel = TextTel.Text;
             string commi = TextCommi.Text;
             string money = Textmoney.Text;
-            string lname = Session["USERNAME"].ToString();
-            DateTime atime = System.DateTime.Now;
-            string hostip = Request.UserHostAddress.ToString();
-            string page = Request.Url.ToString();
-            string rpage = Convert.ToString(Request.UrlReferrer);
-            string log = "修改" + Request.Params["name"] + "用户资料";
-            string UserType = RBLUserType.SelectedValue.ToString();
+            string UserType = RBLUserType.SelectedValue;
 
             DataSet ds = new DataSet();
             // The row is found by the original name in the query string, not by TextAccount. An

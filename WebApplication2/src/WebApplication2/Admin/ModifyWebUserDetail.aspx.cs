@@ -77,7 +77,7 @@ namespace WebApplication2.Admin
                         Button1.Attributes.Add("onclick", "return confirm('确认要修改？');");
                         if (Request.Params["name"] != null)
                         {
-                            string UserName = Request.Params["name"].ToString();
+                            string UserName = Request.Params["name"];
                             CALDATO.ADOHelper ado = new CALDATO.ADOHelper();
                             // Doubling each single quote keeps the name inside the quoted literal.
                             System.Data.SqlClient.SqlDataReader dr = ado.getReader("select * from WebsiteHost where UserName='" + UserName.Replace("'", "''") + "'");
@@ -147,7 +147,7 @@ namespace WebApplication2.Admin
             DataRow dr = ds.Tables[0].Rows[0];
             dr.BeginEdit();
             dr["UserName"] = TextAccount.Text;
-            dr["UserType"] = RBLUserType.SelectedValue.ToString();
+            dr["UserType"] = RBLUserType.SelectedValue;
             dr["Name"] = TextName.Text;
             dr["Email"] = TextEmail.Text;
             dr["qq"] = TextQQ.Text;

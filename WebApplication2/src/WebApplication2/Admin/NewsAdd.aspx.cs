@@ -90,7 +90,7 @@ namespace WebApplication2.Admin
 		{
 			
 	
-			if(Request.Params["content"]==null || Request.Params["content"].ToString()=="")
+			if(Request.Params["content"]==null || Request.Params["content"]=="")
 			{
 				Response.Write("<script>alert(\"请输入新闻内容！！\")</script>");
 			}
@@ -111,7 +111,7 @@ namespace WebApplication2.Admin
 				string Username=Session["USERNAME"].ToString();
 				string NewsType=RadioButtonList1.SelectedValue;
 				
-				string Contents= Server.HtmlEncode(Request.Params["content"].ToString());
+				string Contents= Server.HtmlEncode(Request.Params["content"]);
 				string AddTima=CurTime.ToShortDateString();
 				//新闻信息保存到数据库
 				SqlConnection conn =new SqlConnection(ADOHelper.ConnectionString());

@@ -162,9 +162,9 @@ namespace WebApplication2.Admin
 //点击分页按钮时改变页码
 		private void gopage(object sender, System.EventArgs e)
 		{
-			int currentpage=System.Convert.ToInt32(Label1.Text.ToString());
-			int allpage=System.Convert.ToInt32(Label2.Text.ToString());
-			switch(((LinkButton)sender).CommandArgument.ToString())
+			int currentpage=System.Convert.ToInt32(Label1.Text);
+			int allpage=System.Convert.ToInt32(Label2.Text);
+			switch(((LinkButton)sender).CommandArgument)
 			{
 				case "pre":
 					if(currentpage>1)

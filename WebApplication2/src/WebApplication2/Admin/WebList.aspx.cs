@@ -26,7 +26,7 @@ namespace WebApplication2.Admin {
         string cmdpara { get { return (string)ViewState["cmdpara"]; } set { ViewState["cmdpara"] = value; } }
         public string cmd_str {
             get {
-                return cmdstr.ToString();
+                return cmdstr;
             }
             set {
                 cmdstr = value;
@@ -35,7 +35,7 @@ namespace WebApplication2.Admin {
         }
         private void Page_Load(object sender, EventArgs e) {
             if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
-                Response.Redirect("login.aspx"); ;
+                Response.Redirect("login.aspx");
             string[] roles = Session["Role"].ToString().Split('#');
             bool isRole = false;
             for (int i = 0; i < roles.Length; i++) {
@@ -47,14 +47,14 @@ namespace WebApplication2.Admin {
             if (isRole) {
                 if (!this.Page.IsPostBack) {
 
-                    if (Request.Params["webid"] == null || Request.Params["webid"].ToString() == "") {
+                    if (Request.Params["webid"] == null || Request.Params["webid"] == "") {
                         this.cmd_str = "";
                         cmdpara = "";
                         Label3.Visible = false;
                         Bind(1);
                     } else {
                         this.cmd_str = " where id=@para";
-                        cmdpara = Request.Params["webid"].ToString();
+                        cmdpara = Request.Params["webid"];
                         Label3.Visible = false;
                         Bind(1);
                     }
@@ -99,9 +99,9 @@ namespace WebApplication2.Admin {
             LinkButton4.Enabled = record < pagecount ? true : false;
         }
         private void gopage(object sender, EventArgs e) {
-            int pagenow = Convert.ToInt32(Label1.Text.ToString());
-            int pagecount = Convert.ToInt32(Label2.Text.ToString());
-            string cmd_name = ((System.Web.UI.WebControls.LinkButton)sender).CommandArgument.ToString();
+            int pagenow = Convert.ToInt32(Label1.Text);
+            int pagecount = Convert.ToInt32(Label2.Text);
+            string cmd_name = ((System.Web.UI.WebControls.LinkButton)sender).CommandArgument;
             switch (cmd_name) {
                 case "pre":
                     if (pagenow > 1) pagenow = pagenow - 1;
@@ -178,8 +178,8 @@ namespace WebApplication2.Admin {
         #endregion
 
         private void Button1_Click(object sender, EventArgs e) {
-            string webtype = DropDownList1.SelectedValue.ToString();
-            string appear = DropDownList2.SelectedValue.ToString();
+            string webtype = DropDownList1.SelectedValue;
+            string appear = DropDownList2.SelectedValue;
             string username = CALDATO.ADOHelper.inputText(TextBox1.Text);
 
             this.cmd_str = " where WebsiteType " + webtype + " and Appearance " + appear + " and UserName like @para";

@@ -25,7 +25,7 @@ namespace WebApplication2.Admin {
         string cmdpara { get { return (string)ViewState["cmdpara"]; } set { ViewState["cmdpara"] = value; } }
         public string cmd_str {
             get {
-                return cmdstr.ToString();
+                return cmdstr;
             }
             set {
                 cmdstr = value;
@@ -33,7 +33,7 @@ namespace WebApplication2.Admin {
         }
         private void Page_Load(object sender, EventArgs e) {
             if (Session["USERNAME"] == null || Session["Role"] == null || Session["USERNAME"].ToString() == "" || Session["Role"].ToString() == "")
-                Response.Redirect("login.aspx"); ;
+                Response.Redirect("login.aspx");
             string[] roles = Session["Role"].ToString().Split('#');
             bool isRole = false;
             for (int i = 0; i < roles.Length; i++) {
@@ -88,9 +88,9 @@ namespace WebApplication2.Admin {
             LinkButton4.Enabled = record < pagecount ? true : false;
         }
         private void gopage(object sender, EventArgs e) {
-            int pagenow = Convert.ToInt32(Label1.Text.ToString());
-            int pagecount = Convert.ToInt32(Label2.Text.ToString());
-            string cmd_name = ((System.Web.UI.WebControls.LinkButton)sender).CommandArgument.ToString();
+            int pagenow = Convert.ToInt32(Label1.Text);
+            int pagecount = Convert.ToInt32(Label2.Text);
+            string cmd_name = ((System.Web.UI.WebControls.LinkButton)sender).CommandArgument;
             switch (cmd_name) {
                 case "pre":
                     if (pagenow > 1) pagenow = pagenow - 1;

@@ -49,7 +49,6 @@ namespace WebApplication2.Admin
                         {
                             string username = Request.Params["username"].ToString();
                             string db=SafeTableName(Request.Params["db"].ToString());
-                            string _username = CALDATO.ADOHelper.inputText(TextBox3.Text);
                             CALDATO.ADOHelper db_sql = new CALDATO.ADOHelper();
                         
                             if(db_sql.conn.State==System.Data.ConnectionState.Closed)
