@@ -6,7 +6,7 @@ using System.Web.Hosting;
 using CALDATO;
 using Xunit;
 
-/// <summary>ADOHelper's calls that no page of this part makes, called in-process.</summary>
+/// <summary>ADOHelper's calls that no page makes, called in-process.</summary>
 public class HelperTests
 {
     /// <summary>A request for /Admin/test.aspx of the site in the web root, as ASP.NET hosting
